@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DataChestsForAds 
+{
+    public Chests chestID;
+    /// <summary>
+    /// Stored as given, with no range check or normalizing.
+    /// </summary>
+    public int possibility;
+
+    public DataChestsForAds()
+    {
+
+    }
+
+    public static DataChestsForAds Create(Chests chestID, int possibility)
+    {
+        var newDataShopChest = new DataChestsForAds();
+        newDataShopChest.chestID = chestID;
+        newDataShopChest.possibility = possibility;
+
+        return newDataShopChest;
+    }
+}

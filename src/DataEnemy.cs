@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+
+
+[Serializable]
+public class DataEnemy
+{
+
+    [SerializeField] private Chars _charID;
+    [SerializeField] private Wands _wandID;
+    [SerializeField] private Spells _spellID;
+
+
+    
+    /// <summary>
+    /// Fields have no setters, so this is the only way to fill them outside Unity serialization.
+    /// </summary>
+    public static DataEnemy Create(Chars charID, Wands wandID, Spells spellID)
+    {
+        DataEnemy dataLevel = new DataEnemy();
+
+        dataLevel._charID = charID;
+        dataLevel._wandID = wandID;
+        dataLevel._spellID = spellID;
+
+        return dataLevel;
+    }
+
+    public Chars CharID => _charID;
+    public Wands WandID => _wandID;
+    public Spells SpellID => _spellID;
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Static setup for a school: its default character and text. Nothing here is written to
+/// PlayerPrefs, and SetData replaces both values but keeps the school ID.
+/// </summary>
+[System.Serializable]
+public class DataSchool
+{
+
+	[SerializeField] private Schools _schoolID;
+	[SerializeField] private Chars _defaultCharID;
+	[SerializeField] private string _text;
+
+	public DataSchool()
+	{
+	}
+
+	//////////////////////////////////////////////////////////////////////////////// CONTENT
+
+	public static DataSchool Create(Schools schoolID, Chars defaultCharID, string text)
+	{
+		var dLocation = new DataSchool();
+		dLocation._schoolID = schoolID;
+		dLocation._defaultCharID = defaultCharID;
+		dLocation._text = text;
+		return dLocation;
+	}
+
+	public void SetData(Chars defaultCharID, string text)
+	{
+		this._defaultCharID = defaultCharID;
+		this._text = text;
+	}
+
+	//////////////////////////////////////////////////////////////////////////////// GETTERS
+
+	public Schools SchoolID
+	{
+		get { return _schoolID; }
+	}
+
+	public Chars DefaultCharID
+	{
+		get { return _defaultCharID; }
+	}
+
+	public string Text
+	{
+		get { return _text; }
+	}
+}

@@ -1,0 +1,13 @@
+namespace Facebook.Unity
+{
+    /// <summary>
+    /// AUTOMATIC is 0, so an unset ShareDialogMode reads as AUTOMATIC.
+    /// </summary>
+    public enum ShareDialogMode
+    {
+        AUTOMATIC,
+        NATIVE,
+        WEB,
+        FEED
+    }
+}

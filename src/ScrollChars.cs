@@ -1,0 +1,10 @@
+using Stuff;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Adds nothing to ScrollItems.
+/// </summary>
+public class ScrollChars : ScrollItems
+{
+}
