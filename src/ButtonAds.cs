@@ -138,7 +138,7 @@ public class ButtonAds : MonoBehaviour
     }
 
     //--------------------------------------------------------------------------
-    public void Activate(float delay, bool animate = true)
+    public void Activate(float delay = 0f, bool animate = true)
     {
         // Resetting first cancels any pending delayed open, so repeated Activate calls never
         // stack.
@@ -191,7 +191,7 @@ public class ButtonAds : MonoBehaviour
     }
 
     //-----------------------------------
-    public void Close(bool anim)
+    public void Close(bool anim = false)
     {
 
         // Tween kill and coroutine stop run even when already closed, so a pending open is always

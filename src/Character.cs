@@ -76,7 +76,7 @@ public class Character : MonoBehaviour
         }
     }
 
-    public virtual void EnterFrame(float v, bool shoot = true)
+    public virtual void EnterFrame(float v = 0f, bool shoot = true)
     {
     }
 

@@ -32,5 +32,6 @@ public enum Chars
     snape,
     tina,
     umbridge,
-    voldemort
+    voldemort,
+    ID_NOT_SELECTED
 }

@@ -321,7 +321,7 @@ public class ItemEnemyNew : Character
 	}
 
 
-	public override void EnterFrame( float v, bool shoot = true)
+	public override void EnterFrame( float v = 0f, bool shoot = true)
 	{
 		if ( this.charState == CharState.DYING || this.charState == CharState.DEAD)
 		{

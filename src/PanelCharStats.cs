@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using DG.Tweening;
-using belratia.interfaces.purchases;
 using Debug = UnityEngine.Debug;
 
 public class PanelCharStats : MonoBehaviour 

@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using belratia.interfaces.purchases;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Purchasing;
 
 public class PanelChars : SceneBase
 {

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using EZObjectPools;
 
 /// <summary>
 /// Shows the selected spell's damage bar, shield label and the upgrade button with its price.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MiniJSON;
 
 /// <summary>
 /// Top bar that mirrors level and currency from Shop events and flashes a currency when it is too

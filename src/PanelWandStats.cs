@@ -1,4 +1,3 @@
-using Stuff;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

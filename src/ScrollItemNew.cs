@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Stuff;
 using UnityEngine;
 
 /// <summary>

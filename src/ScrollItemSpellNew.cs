@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using belratia.interfaces.purchases;
 using UnityEngine.UI;
 
 public class ScrollItemSpellNew : ScrollItemBase, IPointerClickHandler

@@ -1,4 +1,3 @@
-using Stuff;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

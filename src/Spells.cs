@@ -17,5 +17,6 @@ public enum Spells
     s15,
     s16,
     s17,
-    s18
+    s18,
+    ID_NOT_SELECTED
 }

@@ -1,0 +1,292 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The player's character, the sibling of ItemEnemyNew. It walks in from the left (ScrollBy),
+/// then stands, aims at the touch point and shoots its spell while the touch is held. Enemy
+/// bullets take its health; at zero it dies and reports "GameOver" to SceneGame. SceneGame drives
+/// it through EnterFrame.
+/// </summary>
+public class ItemPlayer : Character
+{
+	private static ItemPlayer _instance;
+	public static ItemPlayer Instance { get { return _instance; } }
+
+	/// <summary>
+	/// Receives "Ready" when the walk-in ends.
+	/// </summary>
+	public Action<string> CallBackAction;
+
+	public float moveSpeed = 4f;
+	// In the tutorial the player takes hits but loses no health.
+	public bool tutorialMode;
+
+	public Transform Content;
+
+	public float healthMax;
+	public float healthValue;
+
+	private DataHeroLiveStats _dataHeroStats;
+	private DataSpellLiveStats _dataSpellStats;
+
+	private float _scrollTargetX;
+	private Vector3 _readyPosition;
+	private float _shootTimeValue;
+	private float _shootAngle;
+
+	private void Awake()
+	{
+		_instance = this;
+	}
+
+	public void SetData(Chars charID, Wands wandID, Spells spellID)
+	{
+		this.charState = CharState.NONE;
+		this.bulletCollisionLayer = BulletCollisionLayer.Player;
+
+		this.LoadChar(charID);
+		this.LoadSpell(spellID);
+	}
+
+	public override void Activate(Vector3 p)
+	{
+		this.gameObject.SetActive(true);
+
+		this._itemSpell.DisableLiveBullets();
+
+		this._xValue = p.x;
+		this._yValue = p.y;
+		this.transform.position = p;
+
+		this.healthValue = this.healthMax;
+		this._shootTimeValue = 0;
+
+		this.SetDirection(1);
+		this._itemChar.Hand_Right.localEulerAngles = Vector3.zero;
+		this._itemWand.Show();
+
+		if (this.currentAnimState == CharAnimationState.Dead || this.currentAnimState == CharAnimationState.DeadHead)
+		{
+			this.SetCharacterAnimState(CharAnimationState.Reset);
+		}
+		this.SetCharacterAnimState(CharAnimationState.Idle);
+		this.charState = CharState.IDLE;
+	}
+
+	/// <summary>
+	/// Walks right by distance at moveSpeed, then stands and sends "Ready".
+	/// </summary>
+	public void ScrollBy(float distance)
+	{
+		this._scrollTargetX = this._xValue + distance;
+		this.charState = CharState.SCROLL;
+		this.SetCharacterAnimState(CharAnimationState.Walk);
+	}
+
+	public void EnterFrame()
+	{
+		if (this._shootTimeValue > 0)
+		{
+			this._shootTimeValue -= Time.deltaTime;
+		}
+
+		if (this.charState != CharState.SCROLL)
+			return;
+
+		this._xValue += this.moveSpeed * Time.deltaTime;
+		bool arrived = this._scrollTargetX <= this._xValue;
+		if (arrived)
+		{
+			this._xValue = this._scrollTargetX;
+		}
+		this.transform.position = new Vector3(this._xValue, this._yValue, this.transform.position.z);
+
+		if (arrived)
+		{
+			this._readyPosition = this.transform.position;
+			this.charState = CharState.IDLE;
+			this.SetCharacterAnimState(CharAnimationState.Idle);
+			if (this.CallBackAction != null)
+			{
+				this.CallBackAction("Ready");
+			}
+		}
+	}
+
+	/// <summary>
+	/// Turns toward the screen point and points the arm (and the wand in its hand) at it.
+	/// </summary>
+	public void SetArmAngle(Vector3 screenPosition)
+	{
+		if (this.charState != CharState.IDLE)
+			return;
+
+		Vector3 target = Camera.main.ScreenToWorldPoint(screenPosition);
+		this.SetDirection(target.x < this.transform.position.x ? -1 : 1);
+
+		Transform hand = this._itemChar.Hand_Right;
+		this._shootAngle = Mathf.Atan2(target.y - hand.position.y, target.x - hand.position.x) * Mathf.Rad2Deg;
+		// Content is mirrored when facing left, so the local angle is mirrored too.
+		float localAngle = this._charDirection == 1 ? this._shootAngle : 180 - this._shootAngle;
+		hand.localEulerAngles = new Vector3(0, 0, localAngle);
+	}
+
+	/// <summary>
+	/// Called every frame while the touch is held; shoots once per charShootInterval. The touch
+	/// index goes on the bullet, so SceneGame can count kills per touch.
+	/// </summary>
+	public void TouchDown(int touchIndex)
+	{
+		if (this.charState != CharState.IDLE)
+			return;
+
+		this.SetCharacterAnimState(CharAnimationState.Shoot);
+
+		if (this._shootTimeValue > 0)
+			return;
+		this._shootTimeValue = ManagerGame.Instance.GameStats.charShootInterval;
+
+		ManagerSounds.PlayEffect2("spell_" + this._itemSpell.spellID + "_shoot");
+
+		float power = UnityEngine.Random.Range(this._dataSpellStats.damageMin, this._dataSpellStats.damageMax);
+		this._itemSpell.Shoot(this._shootAngle, this._itemWand.PointTarget.position, power, 1, false, touchIndex);
+	}
+
+	public void TouchUp()
+	{
+		if (this.charState != CharState.IDLE)
+			return;
+
+		this.SetCharacterAnimState(CharAnimationState.Idle);
+	}
+
+	public override void Hit(BulletHit hitPlace, ItemBullet itemBullet, int bulletID = -1)
+	{
+		if (this.charState == CharState.DYING || this.charState == CharState.DEAD)
+			return;
+
+		itemBullet.Hit(BulletHit.Body);
+
+		if (this.tutorialMode)
+			return;
+
+		this.healthValue -= itemBullet.Power;
+		if (0 < this.healthValue)
+			return;
+
+		this.Die(hitPlace, itemBullet);
+	}
+
+	/// <summary>
+	/// Debug kill (the test UI's game-over button).
+	/// </summary>
+	public void KillPlayer()
+	{
+		if (this.charState == CharState.DYING || this.charState == CharState.DEAD)
+			return;
+
+		this.Die(BulletHit.Body, null);
+	}
+
+	private void Die(BulletHit hitPlace, ItemBullet itemBullet)
+	{
+		this.healthValue = 0;
+		this.charState = CharState.DYING;
+
+		this._itemWand.FadeOut();
+		this.SetCharacterAnimState(hitPlace == BulletHit.Head ? CharAnimationState.DeadHead : CharAnimationState.Dead);
+
+		SceneGame.Instance.CallBackPlayer("GameOver", hitPlace.ToString(), itemBullet);
+	}
+
+	/// <summary>
+	/// After the tutorial the player is put back where the tutorial walk-in ended, ready to play.
+	/// </summary>
+	public void ReadyFromTutorial()
+	{
+		this.tutorialMode = false;
+
+		this._xValue = this._readyPosition.x;
+		this._yValue = this._readyPosition.y;
+		this.transform.position = this._readyPosition;
+
+		this.charState = CharState.IDLE;
+		this.SetCharacterAnimState(CharAnimationState.Idle);
+	}
+
+	/// <summary>
+	/// Full health again (level up, start after the tutorial).
+	/// </summary>
+	public void Refresh()
+	{
+		this.healthValue = this.healthMax;
+		this._itemWand.Show();
+	}
+
+	public void SetDirection(int direction)
+	{
+		if (this._charDirection == direction)
+			return;
+
+		this._charDirection = direction;
+		this.Content.localScale = new Vector3(direction, 1, 1);
+	}
+
+	#region data model
+
+	public void LoadChar(Chars charID)
+	{
+		if (this._itemChar)
+		{
+			GameObject.Destroy(this._itemChar.gameObject);
+			this._itemChar = null;
+		}
+
+		this.dataChar = ManagerGame.Instance.GetCharByID(charID);
+
+		// Health from the hero's stats at its level, extra levels included (as the shop shows).
+		this._dataHeroStats = DataHeroLiveStats.Create(ManagerGame.Instance.GetHeroStats(this.dataChar.StatsType));
+		this._dataHeroStats.MultiplyPower(ManagerGame.Instance.CharMult(this.dataChar.Level + this.dataChar.LevelAdditional));
+		this.healthMax = this._dataHeroStats.health;
+		this.healthValue = this.healthMax;
+
+		GameObject prefab = UnityEngine.Resources.Load<GameObject>("Chars/Game/Prefabs/ItemChar_" + charID);
+		GameObject instance = GameObject.Instantiate<GameObject>(prefab, this.Content);
+		this._itemChar = instance.GetComponent<ItemChar>();
+		this._itemChar.Init();
+
+		float scale = instance.transform.localScale.x;
+		Transform pointBottom = instance.transform.Find("Point_Bottom");
+		this.Point_Center = instance.transform.Find("Point_Center");
+
+		instance.transform.localScale = instance.transform.localScale * 1.22f;
+		// Offsets the prefab so its Point_Bottom sits on the Content origin.
+		instance.transform.localPosition = new Vector3(pointBottom.localPosition.x * -1 * scale, pointBottom.localPosition.y * -1 * scale, 0);
+
+		this._itemWand = this._itemChar.Wand;
+		this._itemWand.SetState(WandState.LIGHT);
+	}
+
+	public void LoadSpell(Spells spellID)
+	{
+		if (this._itemSpell != null)
+		{
+			GameObject.Destroy(this._itemSpell.gameObject);
+			this._itemSpell = null;
+		}
+
+		// Damage from the spell's stats at its level, extra levels included.
+		DataSpell dataSpell = ManagerGame.Instance.GetSpellByID(spellID);
+		this._dataSpellStats = DataSpellLiveStats.Create(ManagerGame.Instance.GetSpellStats(dataSpell.StatsType));
+		this._dataSpellStats.MultiplyPower(ManagerGame.Instance.CharMult(dataSpell.Level + dataSpell.LevelAdditional));
+
+		GameObject prefab = UnityEngine.Resources.Load<GameObject>("Spells/Game/Prefabs/ItemSpell_" + spellID);
+		GameObject instance = GameObject.Instantiate<GameObject>(prefab);
+		this._itemSpell = instance.GetComponent<ItemSpell>();
+		this._itemSpell.spellID = spellID;
+		this._itemSpell.SetCharType(CharTypes.Player);
+		this._itemSpell.Init();
+	}
+
+	#endregion
+}
