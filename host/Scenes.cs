@@ -1,16 +1,20 @@
-// The scenes that Unity would load from its assets, built in code: the boot scene and the menu.
+// The scenes that Unity would load from its assets, built in code: the boot scene here, the
+// menu and the game beside it.
 using System;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     public const string Boot = "Boot";
     public const string MainMenu = "MainMenu";
+    public const string Game = "Game";
 
     public static void RegisterAll()
     {
         EngineHost.RegisterScene(Boot, BuildBoot);
         EngineHost.RegisterScene(MainMenu, BuildMainMenu);
+        EngineHost.RegisterScene(Game, BuildGame);
+        RegisterGamePrefabs();
     }
 
     public static GameObject Child(GameObject parent, string name, bool active = true)
@@ -26,7 +30,7 @@ public static class Scenes
         return Child(parent, name, active).AddComponent<T>();
     }
 
-    static void MainCamera()
+    public static void MainCamera()
     {
         GameObject go = Child(null, "Main Camera");
         go.tag = "MainCamera";
@@ -50,28 +54,6 @@ public static class Scenes
         Child<DoorsGlobal>(manager, "DoorsGlobal");
         Child<Canvas>(null, "ButtonAds").gameObject.AddComponent<ButtonAds>();
         Child<MainLoader>(null, "MainLoader");
-    }
-
-    static void BuildMainMenu()
-    {
-        MainCamera();
-        GameObject canvas = Child(null, "Canvas");
-        canvas.AddComponent<Canvas>();
-        canvas.AddComponent<CanvasLayer>();
-        PanelsManager panels = canvas.AddComponent<PanelsManager>();
-        GameObject splash = Child(canvas, "panelSplash", false);
-        splash.AddComponent<AnimationEventHelper>();
-        splash.AddComponent<Animator>().AddClip("", 3f, (0.1f, "AnimationEvent_PlaySplashSound"), (3f, "AnimationEvent_OnSplashEnded"));
-        Set(panels, "panelSplash", splash);
-        Child<PanelUpper>(canvas, "panelUpper", false);
-        Set(panels, "panelUpper", canvas.transform.Find("panelUpper").gameObject);
-        GameObject tabs = Child(canvas, "panelTabs", false);
-        tabs.AddComponent<PanelTab>();
-        Set(panels, "panelTabs", tabs);
-        Set(panels, "panelPermanentBoost", Child<PanelPermanentBoost>(canvas, "panelPermanentBoost", false));
-        Set(panels, "panelSpecialOffer", Child<PanelSpecialOffer>(canvas, "panelSpecialOffer", false));
-        Set(panels, "panelSuggestIdea", Child<PanelSuggestIdea>(canvas, "panelSuggestIdea", false));
-        Popups(canvas);
     }
 
     /// <summary>The scene's pop-up panels, each closed until it is opened.</summary>
