@@ -57,6 +57,10 @@ public static class PlayerLoop
 
     static GameObject Find(string name)
     {
+        // "Name#N" is the N-th (from 0) active object of that name, e.g. one card of a list.
+        int n, hash = name.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n))
+            return EngineHost.LiveObjects().Where(g => g.name == name.Substring(0, hash) && g.activeInHierarchy).ElementAtOrDefault(n);
         return EngineHost.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy)
             ?? EngineHost.LiveObjects().FirstOrDefault(g => g.name == name);
     }

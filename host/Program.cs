@@ -7,6 +7,7 @@ public static class Program
 {
     public static void Main()
     {
+        StudioServer.StartIfAsked();
         Scenes.RegisterAll();
         SceneManager.LoadScene(Scenes.Boot);
         EngineHost.Step();

@@ -2,6 +2,7 @@
 // menu and the game beside it.
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class Scenes
 {
@@ -30,13 +31,14 @@ public static partial class Scenes
         return Child(parent, name, active).AddComponent<T>();
     }
 
-    public static void MainCamera()
+    public static Camera MainCamera()
     {
         GameObject go = Child(null, "Main Camera");
         go.tag = "MainCamera";
         Camera camera = go.AddComponent<Camera>();
         camera.orthographic = true;
         camera.orthographicSize = 5f;
+        return camera;
     }
 
     static void BuildBoot()
@@ -44,16 +46,42 @@ public static partial class Scenes
         MainCamera();
         GameObject manager = Child(null, "Manager");
         manager.AddComponent<Manager>();
+        // Analytics wakes first (its script execution order), so the data version ManagerGame sends on waking reaches it.
+        manager.AddComponent<ManagerAnalytics>();
         manager.AddComponent<ManagerGame>();
         manager.AddComponent<ManagerAds>();
-        manager.AddComponent<ManagerAnalytics>();
         manager.AddComponent<ManagerTime>();
         manager.AddComponent<ManagerResources>();
         manager.AddComponent<ManagerPurchase>();
         Child<DoorsMenu>(manager, "DoorsMenu");
         Child<DoorsGlobal>(manager, "DoorsGlobal");
-        Child<Canvas>(null, "ButtonAds").gameObject.AddComponent<ButtonAds>();
+        BuildButtonAds();
         Child<MainLoader>(null, "MainLoader");
+    }
+
+    /// <summary>The gift chest button: its pieces sit on the sliding container, which its ButtonScale clicks.</summary>
+    static void BuildButtonAds()
+    {
+        ButtonAds ads = Child<Canvas>(null, "ButtonAds").gameObject.AddComponent<ButtonAds>();
+        GameObject container = Child(ads.gameObject, "GO_Container");
+        ads.GO_Container = (RectTransform)container.transform;
+        ads.Button_Scale = Child<ButtonScale>(container, "Button_Scale");
+        ads.Button_Scale.onClick = new Button.ButtonClickedEvent();
+        ads.Button_Scale.onClick.AddListener(ads.Trigger_ButtonClick);
+        GameObject button = ads.Button_Scale.gameObject;
+        ads.GO_ItemChest = (RectTransform)Child(button, "GO_ItemChest").transform;
+        ads.ImageChest = Child<Image>(ads.GO_ItemChest.gameObject, "ImageChest");
+        ads.ItemChestAnimator = ads.GO_ItemChest.gameObject.AddComponent<Animator>();
+        ads.Text_Time = Child<Text>(button, "Text_Time");
+        Text open = Child<Text>(button, "GO_Open");
+        open.text = "OPEN";
+        ads.GO_Open = open.gameObject;
+        Text notAvailable = Child<Text>(button, "GO_NotAvailable");
+        notAvailable.text = "NOT AVAILABLE";
+        ads.GO_NotAvailable = notAvailable.gameObject;
+        Image iconAds = Child<Image>(button, "IconAds");
+        iconAds.sprite = Resources.Load<Sprite>("Sprites/Other/icon_ads");
+        ads.IconAds = iconAds.gameObject;
     }
 
     /// <summary>The scene's pop-up panels, each closed until it is opened.</summary>

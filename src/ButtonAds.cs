@@ -367,8 +367,6 @@ public class ButtonAds : MonoBehaviour
         // Any type other than FREE falls to the video path.
         if (giftType == GIFT_TYPE.FREE)
         {
-            ManagerAds.Instance.CreateFirstGift();
-
             if(PanelsManager.Instance!=null)
             {
                 // Chest is added either way; only the panel that opens it differs by scene.
@@ -382,6 +380,7 @@ public class ButtonAds : MonoBehaviour
                 CanvasPanels.Instance.Panel_OpenChest.Activate( ManagerGame.Instance.Player.GetLastChest() );
             }
 
+            ManagerAds.Instance.CreateFirstGift();
         }
         else
         {

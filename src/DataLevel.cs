@@ -85,7 +85,7 @@ public class DataLevel
 
 	/// <summary>
 	/// Time grows 3 seconds per level past the source, so level 10 at 60 s copied to level 13 gives
-	/// 69 s. Enemy intervals and multiplier are not copied and stay 0. The source's chest list must
+	/// 69 s. Enemy intervals and multiplier are copied from the source. The source's chest list must
 	/// be set.
 	/// </summary>
 	public static DataLevel CreateCopyNext(int level, DataLevel dataLevel)
@@ -95,6 +95,9 @@ public class DataLevel
 
 		int delta = level - dataLevel.Level;
 		dLevel._time = dataLevel.Time + (delta * 3);//+ 3 секунды
+		dLevel._enemyStartInterval = dataLevel.EnemyStartInterval;
+		dLevel._eneyEndInterval = dataLevel.EnemyEndInterval;
+		dLevel._enemyMultiplier = dataLevel.EnemyMultiplier;
 		dLevel.SetDataCopy(dataLevel.ArrayDataChest);
 
 		return dLevel;

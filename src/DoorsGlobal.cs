@@ -45,4 +45,15 @@ public class DoorsGlobal : MonoBehaviour
 			Open();
 		});
 	}
+
+	public void CloseDoorsLoadGame()
+	{
+		CG_Doors.DOKill(false);
+		CG_Doors.gameObject.SetActive(true);
+		CG_Doors.blocksRaycasts = true;
+		CG_Doors.DOFade(1f, fadeTime).OnComplete(() => {
+			ManagerApp.currentSceneID = AppScene.GAME;
+			SceneManager.LoadScene("Game");
+		});
+	}
 }

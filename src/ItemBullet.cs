@@ -155,7 +155,7 @@ public class ItemBullet : MonoBehaviour {
 
                 reffParticleTrail.StartRemove();
 
-                // Body hits pass bulletID; head and area hits pass -1.
+                // Body and head hits pass bulletID; area hits pass -1.
                 len.Hit(BulletHit.Body, this, bulletID);
             }
         } else if (collision.tag == "Head") {
@@ -175,7 +175,7 @@ public class ItemBullet : MonoBehaviour {
 
                 reffParticleTrail.StartRemove();
 
-                len.Hit(BulletHit.Head, this, -1);
+                len.Hit(BulletHit.Head, this, bulletID);
             }
         } else if (collision.tag == "PlayerArea") {
             GameObject collisionObject = collision.gameObject.transform.parent.parent.gameObject;

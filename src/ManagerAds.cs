@@ -400,7 +400,7 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 		bool taken = (PlayerPrefs.GetInt("FirstGiftTaken") == 1) ? true : false;
 		if(taken)
 		{
-			int lastTimeStemp = PlayerPrefs.GetInt("LastTimeStemp");
+			int lastTimeStemp = PlayerPrefs.GetInt("LastGiftCheckTimeStemp");
 			System.DateTime currentTime = System.DateTime.Now;
 			System.TimeSpan currentStamp = currentTime.Subtract(new System.DateTime(1970, 1, 1, 0, 0, 0));
 
@@ -425,7 +425,7 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 				if(times.Count <= indexTime)
 				{
 					//Start Again
-					PlayerPrefs.SetInt("LastTimeStemp", (int)currentStamp.TotalSeconds);
+					PlayerPrefs.SetInt("LastGiftCheckTimeStemp", (int)currentStamp.TotalSeconds);
 					SetGiftType(GIFT_TYPE.VIDEO);
 					SetGiftTime(-100f);
 					return;
@@ -436,7 +436,7 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 			PlayerPrefs.SetInt("IndexTime", indexTime);
 			// This is rewritten on every check, so the daily reset happens only on the first check
 			// after 04:00.
-			PlayerPrefs.SetInt("LastTimeStemp", (int)currentStamp.TotalSeconds);
+			PlayerPrefs.SetInt("LastGiftCheckTimeStemp", (int)currentStamp.TotalSeconds);
 
 			
 			int timeStemp = PlayerPrefs.GetInt("LastGiftTimeStemp");
@@ -544,6 +544,7 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 		PlayerPrefs.SetInt("LastGiftTimeStemp", (int) timestampCurrent);
 
 		indexTime ++;
+		PlayerPrefs.SetInt("IndexTime", indexTime);
 
 		// Past the last interval, the gift ends up NOT_AVAILABLE until the daily reset.
 		if(times.Count <= indexTime)
@@ -562,8 +563,6 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 		SetGiftTime(timestampCurrent);
 		SetGiftType(GIFT_TYPE.VIDEO);
 
-		PlayerPrefs.SetInt("IndexTime", indexTime);
-
 		if(CallBackUpdateState != null)
 			CallBackUpdateState();
 
@@ -576,7 +575,8 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 		// re-store the current timestamp
 		float timestampCurrent = Common.TimeCurrent();
 		PlayerPrefs.SetInt("LastGiftTimeStemp", (int) timestampCurrent);
-
+		// The first gift starts the daily checks of UpdateTimer.
+		PlayerPrefs.SetInt("LastGiftCheckTimeStemp", (int) System.DateTime.Now.Subtract(new System.DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds);
 
 		indexTime = 0;
 		winChestID = ManagerGame.Instance.GetRandomChestForAd();

@@ -1652,7 +1652,7 @@ public class ManagerGame : MonoBehaviour
                     arraySpells[j].Open();
                 }
             }
-            else if (_dataPrice.rewardType == RewardTypes.Boost)
+            else if (_dataPrice.rewardType == RewardTypes.PERMANENT)
             {
                 DataBoost _dataBoost = null;
                 // Each permanent reward value maps to one boost. A value with no mapping leaves

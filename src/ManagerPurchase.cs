@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Purchasing;
 
 /// <summary>
-/// The store wrapper. No store can be reached here, so nothing is bought: BuyProduct answers with
-/// CallBack_OnPurchaseFailed, and every product reads as not purchased, with no price.
+/// The store wrapper. At start every InAppProduct is registered with the store, which reports its
+/// price and whether it is owned. BuyProduct asks the store; a paid answer grants the pack through
+/// ManagerGame.MakeBuy, and each answer is raised through the callbacks.
 /// </summary>
-public class ManagerPurchase : MonoBehaviour
+public class ManagerPurchase : MonoBehaviour, IStoreListener
 {
 	// INSTANCE MODULE
 	private static ManagerPurchase _instance = null;
@@ -17,6 +19,8 @@ public class ManagerPurchase : MonoBehaviour
 	public Action<InAppProduct> CallBack_ProductPurchased;
 	public Action<InAppProduct, string> CallBack_OnPurchaseFailed;
 	public Action<bool> CallBack_Restored;
+
+	private IStoreController _storeController;
 
 	private Dictionary<InAppProduct, DataInApp> _dataInApps = new Dictionary<InAppProduct, DataInApp>();
 
@@ -29,12 +33,23 @@ public class ManagerPurchase : MonoBehaviour
 		}
 	}
 
+	void Start()
+	{
+		ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+		foreach (InAppProduct product in Enum.GetValues(typeof(InAppProduct)))
+		{
+			if (product == InAppProduct.NONE)
+				continue;
+
+			InAppValue inApp = InAppValue.GetInApp(product);
+			builder.AddProduct(inApp.InAppID, (ProductType) Enum.Parse(typeof(ProductType), inApp.InAppType));
+		}
+		UnityPurchasing.Initialize(this, builder);
+	}
+
 	public static void BuyProduct(InAppProduct product)
 	{
-		if (_instance.CallBack_OnPurchaseFailed != null)
-		{
-			_instance.CallBack_OnPurchaseFailed(product, "Store unavailable");
-		}
+		_instance._storeController.InitiatePurchase(InAppValue.GetInApp(product).InAppID);
 	}
 
 	public DataInApp GetDataInApp(InAppProduct product)
@@ -42,7 +57,8 @@ public class ManagerPurchase : MonoBehaviour
 		DataInApp dataInApp;
 		if (!_dataInApps.TryGetValue(product, out dataInApp))
 		{
-			dataInApp = DataInApp.Create(product);
+			Product storeProduct = _storeController == null ? null : _storeController.products.WithID(InAppValue.GetInApp(product).InAppID);
+			dataInApp = DataInApp.Create(product, storeProduct);
 			_dataInApps[product] = dataInApp;
 		}
 		return dataInApp;
@@ -59,4 +75,43 @@ public class ManagerPurchase : MonoBehaviour
 		}
 		return null;
 	}
+
+	#region STORE LISTENER
+	public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
+	{
+		_storeController = controller;
+		// Products read before the store answered had no price; they are read again.
+		_dataInApps.Clear();
+
+		if (CallBack_OnInitialized != null)
+			CallBack_OnInitialized();
+	}
+
+	public void OnInitializeFailed(InitializationFailureReason error)
+	{
+		if (CallBack_OnInitializeFailed != null)
+			CallBack_OnInitializeFailed(error.ToString());
+	}
+
+	public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
+	{
+		Product product = e.purchasedProduct;
+		DataInApp dataInApp = GetDataInAppWithInAppID(product.definition.id);
+
+		ManagerGame.Instance.MakeBuy(product.definition.id);
+		// The price is reported in cents.
+		ManagerAnalytics.Analytics_NewBusinessEvent(product.metadata.isoCurrencyCode, (int) (product.metadata.localizedPrice * 100), InAppValue.GetInApp(dataInApp.inAppProduct).Category, product.definition.id, "Shop", product.receipt);
+
+		if (CallBack_ProductPurchased != null)
+			CallBack_ProductPurchased(dataInApp.inAppProduct);
+
+		return PurchaseProcessingResult.Complete;
+	}
+
+	public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)
+	{
+		if (CallBack_OnPurchaseFailed != null)
+			CallBack_OnPurchaseFailed(GetDataInAppWithInAppID(product.definition.id).inAppProduct, reason.ToString());
+	}
+	#endregion
 }

@@ -105,8 +105,8 @@ public class PanelEnemyHealthBar : MonoBehaviour
 
     public bool SubtractHealth(float health)
     {
-        // A hit larger than the remaining health is refused and changes nothing.
-        if(healthValue < health)
+        // A hit that takes all the remaining health is refused and changes nothing.
+        if(healthValue <= health)
         {
             return false;
         }

@@ -76,6 +76,7 @@ public class PanelSpells : SceneBase
             {
                 Scroll_Items.Select(item.Index);
                 SpawnSpell((DataSpell)Scroll_Items.SelectedItem.Product);
+                SetSpellName();
                 UpdateButtons();
                 UpdateLock();
             }

@@ -73,6 +73,7 @@ public class SceneGame : MonoBehaviour {
     PanelBoostsInGame _panelBoostsInGame;
 
     public GameTutorial Game_Tutorial;
+    public ButtonAttack Button_Attack;
 
     public bool levelUpped;
 
@@ -135,6 +136,14 @@ public class SceneGame : MonoBehaviour {
         itemPlayer.CallBackAction = (string action) => {
             if(action == "Ready") {
                 PlayerReady();
+            }
+        };
+
+        Button_Attack.CallBackAttack = (int value) => {
+            if(value == 1) {
+                Trigger_TouchDown();
+            } else {
+                Trigger_TouchUp();
             }
         };
 
@@ -827,12 +836,10 @@ public class SceneGame : MonoBehaviour {
 
                 ManagerGame.Instance.LevelUp();
 
-                _levelTotalTime = ManagerGame.Instance.CurrentLevel.CurrentDataLevel.Time;
+                _currentDataLevel = ManagerGame.Instance.CurrentLevel.CurrentDataLevel;
+                _levelTotalTime = _currentDataLevel.Time;
                 _levelTimeValue = 0;
 
-                // This still reads the interval values from _currentDataLevel, which is not
-                // reassigned here after LevelUp. Only _levelTotalTime comes from the new level
-                // data.
                 float duration = _currentDataLevel.EnemyStartInterval - _currentDataLevel.EnemyEndInterval;
                 float percent = _levelTimeValue / _levelTotalTime;
                 _nextEnemySpawnTime = _currentDataLevel.EnemyStartInterval - duration * percent;

@@ -4,15 +4,15 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Page dots under a scroller: one dot per item. The dot of the item in the centre is enlarged,
-/// the dot of the selected item is coloured.
+/// the dot of the selected item has its own sprite.
 /// </summary>
 public class ScrollPager : MonoBehaviour
 {
 	public Image prefabDot;
 	public Transform TR_Container;
 
-	public Color colorNormal = new Color(1, 1, 1, 0.4f);
-	public Color colorSelected = Color.white;
+	public Sprite spriteNormal;
+	public Sprite spriteSelected;
 	public float scaleCenter = 1.4f;
 
 	private List<Image> _arrayDots = new List<Image>();
@@ -31,7 +31,7 @@ public class ScrollPager : MonoBehaviour
 		{
 			Image dot = Instantiate(prefabDot, TR_Container);
 			dot.gameObject.SetActive(true);
-			dot.color = colorNormal;
+			dot.sprite = spriteNormal;
 			dot.transform.localScale = Vector3.one;
 			_arrayDots.Add(dot);
 		}
@@ -60,7 +60,7 @@ public class ScrollPager : MonoBehaviour
 
 		for (int i = 0; i < _arrayDots.Count; i++)
 		{
-			_arrayDots[i].color = i == _selectedIndex ? colorSelected : colorNormal;
+			_arrayDots[i].sprite = i == _selectedIndex ? spriteSelected : spriteNormal;
 		}
 	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for the Appodeal ad SDK: no ad network; a cached ad "loads" at once and a show calls
-// the listeners back in the order the SDK does.
+// the listeners back in the order the SDK does, pausing and resuming the app around a video.
 using System;
 using AppodealAds.Unity.Common;
+using UnityEngine;
 
 namespace AppodealAds.Unity.Api
 {
@@ -52,12 +53,16 @@ namespace AppodealAds.Unity.Api
             if (!ok) return false;
             if (adTypes == REWARDED_VIDEO)
             {
+                // The video plays in the SDK's own full-screen activity, so the app pauses before it
+                // and resumes once it is closed.
+                EngineHost.Pause(true);
                 if (rewarded != null)
                 {
                     rewarded.onRewardedVideoShown();
                     rewarded.onRewardedVideoFinished(1, "reward");
                     rewarded.onRewardedVideoClosed(true);
                 }
+                EngineHost.Pause(false);
             }
             else if (adTypes == INTERSTITIAL)
             {
