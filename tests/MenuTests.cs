@@ -27,8 +27,7 @@ public class MenuTests
 
     static bool Active(string name)
     {
-        GameObject go = EngineHost.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        return go != null;
+        return EngineHost.LiveObjects().Any(g => g.name == name && g.activeInHierarchy);
     }
 
     [Fact]
