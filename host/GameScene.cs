@@ -60,6 +60,7 @@ public static partial class Scenes
         game.Panel_Coins.transform.localPosition = new Vector3(5f, 12f, 0f);
         game.Panel_Chests = Faded<PanelChestsButton>(canvas, "Panel_Chests");
         game.Panel_Boosts = Faded<PanelBoosts>(canvas, "Panel_Boosts");
+        BoostsInGame(game, canvas);
         game.Panel_Level = Child<PanelLevel>(canvas, "Panel_Level");
         game.Panel_Level.prefabChest = EngineHost.BuildPrefab(() => new GameObject("ItemChestOnLine").AddComponent<ItemChestOnLine>().gameObject).GetComponent<ItemChestOnLine>();
         game.Panel_LevelUp = Child<PanelLevelUp>(canvas, "Panel_LevelUp", false);
@@ -74,13 +75,54 @@ public static partial class Scenes
         Child<Text>(tutorial.Message_GoodJob.gameObject, "Text").text = "GOOD JOB";
         game.Game_Tutorial = tutorial;
 
-        // The finish screen, placed as far as GameOver needs it.
+        game.sceneFinish = Finish(canvas);
+        ExchangePanel(Popups(canvas).Panel_BuyMissingCoins);
+    }
+
+    /// <summary>The finish screen: the back; the content its clips show and hide (Hide ends by switching
+    /// it off): results, task, replay, home with the upgrade badge, share; the revive button, which wakes
+    /// with the scene and pops in and out by itself.</summary>
+    static SceneFinish Finish(GameObject canvas)
+    {
         SceneFinish finish = Child<SceneFinish>(canvas, "SceneFinish");
-        finish.SC_Panel_Results = Faded<FadeAnimator>(finish.gameObject, "SC_Panel_Results");
+        finish.animatorFinish = finish.gameObject.AddComponent<Animator>();
+        finish.animatorFinish.AddClip("Show", 0.5f);
+        finish.animatorFinish.AddClip("Hide", 0.3f, (0.3f, "Trigger_Animation_Hide"));
+        finish.GO_FinishBack = Child(finish.gameObject, "GO_FinishBack");
+        finish.canvasGroup_Finish = finish.GO_FinishBack.AddComponent<CanvasGroup>();
+        finish.GO_Content = Child(finish.gameObject, "GO_Content");
+        finish.canvasGroup = finish.GO_Content.AddComponent<CanvasGroup>();
+        GameObject content = finish.GO_Content;
+        finish.SC_Panel_Results = Faded<FadeAnimator>(content, "SC_Panel_Results");
+        foreach (string field in new[] { "TX_LethalKills", "TX_DoubleKills", "TX_TripleKills", "TX_ComboCoins" })
+            Set(finish, field, Child<Text>(finish.SC_Panel_Results.gameObject, field));
+        finish.Panel_Task = Child<PanelTask>(content, "Panel_Task");
         finish.Button_Revive = Child<ButtonRevive>(finish.gameObject, "Button_Revive");
-        finish.Button_Revive.gameObject.AddComponent<ButtonScale>();
-        game.sceneFinish = finish;
-        Popups(canvas);
+        finish.Button_Revive.GO_Container = Child(finish.Button_Revive.gameObject, "GO_Container");
+        finish.Text_ReviveCoins = Child<Text>(finish.Button_Revive.GO_Container, "Text_ReviveCoins");
+        ButtonScale revive = finish.Button_Revive.gameObject.AddComponent<ButtonScale>();
+        revive.onClick = new Button.ButtonClickedEvent();
+        revive.onClick.AddListener(finish.Trigger_ButtonClick_Revive);
+        ButtonTo(content, "Button_Replay", finish.Trigger_ButtonClick_Replay, "REPLAY");
+        GameObject home = ButtonTo(content, "Button_Home", finish.Trigger_ButtonClick_Home, "HOME").gameObject;
+        finish.CG_UpgadeNotification = Child<CanvasGroup>(home, "CG_UpgadeNotification");
+        finish.SC_NotificationItem = Child<NotificationItem>(finish.CG_UpgadeNotification.gameObject, "SC_NotificationItem");
+        ButtonTo(content, "Button_Share", finish.Trigger_ButtonClick_Share, "SHARE");
+        finish.SC_ForceToUpgrade = Hint(content, "SC_ForceToUpgrade");
+        finish.prefabPanelNewItemsInGame = BlankPanel("PanelNewItemsInGame");
+        finish.prefabPanelNotEnoughCoinsInGame = BlankPanel("PanelNotEnoughCoinsInGame");
+        return finish;
+    }
+
+    /// <summary>A pop-up without its art: a placeholder image and the button that closes it.</summary>
+    static GameObject BlankPanel(string name)
+    {
+        return EngineHost.BuildPrefab(() =>
+        {
+            Image panel = Icon(null, name, name);
+            ButtonTo(panel.gameObject, "Button_Close", panel.gameObject.AddComponent<AnimationEventHelper>().AnimationEvent_Deactivate, "CLOSE");
+            return panel.gameObject;
+        });
     }
 
     static void RegisterGamePrefabs()

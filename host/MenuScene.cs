@@ -19,7 +19,7 @@ public static partial class Scenes
         splash.AddComponent<AnimationEventHelper>();
         splash.AddComponent<Animator>().AddClip("", 3f, (0.1f, "AnimationEvent_PlaySplashSound"), (3f, "AnimationEvent_OnSplashEnded"));
         Set(panels, "panelSplash", splash);
-        panels.arrayScenes = new List<SceneBase> { QuizScreen(canvas), LocationsScreen(canvas), HeroesScreen(canvas), WandsScreen(canvas), SpellsScreen(canvas) };
+        panels.arrayScenes = new List<SceneBase> { QuizScreen(canvas), LocationsScreen(canvas), HeroesScreen(canvas), WandsScreen(canvas), SpellsScreen(canvas), ChestsScreen(canvas), BoostsScreen(canvas), BankScreen(canvas) }.FindAll(s => s != null);
         PanelUpper upper = Child<PanelUpper>(canvas, "panelUpper", false);
         foreach (string field in new[] { "Text_PlayerLevel", "Text_CoinsValue", "Text_CrystalsValue" })
         {
@@ -31,11 +31,17 @@ public static partial class Scenes
         GameObject tabs = Child(canvas, "panelTabs", false);
         TabBar(tabs.AddComponent<PanelTab>());
         Set(panels, "panelTabs", tabs);
-        Child<LocationNotification>(canvas, "LocationNotification");
+        LocationHint(Child<LocationNotification>(canvas, "LocationNotification"));
         Set(panels, "panelPermanentBoost", Child<PanelPermanentBoost>(canvas, "panelPermanentBoost", false));
-        Set(panels, "panelSpecialOffer", Child<PanelSpecialOffer>(canvas, "panelSpecialOffer", false));
-        Set(panels, "panelSuggestIdea", Child<PanelSuggestIdea>(canvas, "panelSuggestIdea", false));
-        PanelBuyMissingCoins exchange = Popups(canvas).Panel_BuyMissingCoins;
+        SpecialOffer(canvas, panels);
+        Set(panels, "panelSuggestIdea", SuggestIdeaPanel(Child<PanelSuggestIdea>(canvas, "panelSuggestIdea", false)));
+        Set(panels, "GO_SuggestIdea", ButtonTo(upper.gameObject, "GO_SuggestIdea", panels.Trigger_ButtonClick_SuggestIdea, "SUGGEST AN IDEA").gameObject);
+        ExchangePanel(Popups(canvas).Panel_BuyMissingCoins);
+    }
+
+    /// <summary>The coin exchange pop-up (menu and game): buy, and close, which scales it out.</summary>
+    static void ExchangePanel(PanelBuyMissingCoins exchange)
+    {
         AnimationEventHelper helper = exchange.gameObject.AddComponent<AnimationEventHelper>();
         exchange.gameObject.AddComponent<Animator>().AddClip("ScaleOut", 0.3f, (0.3f, "AnimationEvent_Deactivate"));
         ButtonTo(exchange.gameObject, "Button_BuyMissingCoins", exchange.Trigger_ButtonClick_BuyMissingCoins, "BUY");
@@ -74,6 +80,7 @@ public static partial class Scenes
             tab.Image_SelectedBackground.enabled = false;
             tab.Text_NameSelected = Child<Text>(tab.gameObject, "Text_NameSelected", false);
             tab.notificationItem = Child<NotificationItem>(tab.gameObject, "notificationItem", false);
+            if (id == AppScene.CHESTS) HeldChestsBadge(tab);
             tabs.Add(tab);
         }
         Set(bar, "_arrayButtonTabs", tabs.ToArray());
@@ -116,7 +123,34 @@ public static partial class Scenes
         Set(screen, "CanvasGroup_Button_Spells", ButtonTo(screen.gameObject, "Button_Spells", screen.Trigger_ButtonClick_OpenPanelSpells, "SPELLS").gameObject.AddComponent<CanvasGroup>());
         Set(screen, "Button_RateGame", ButtonTo(screen.gameObject, "Button_RateGame", screen.Trigger_ButtonClick_RateGame, "RATE").gameObject);
         screen.PopUp_Rate = Child<PopUpRate>(screen.gameObject, "PopUp_Rate", false);
+        ButtonTo(screen.PopUp_Rate.gameObject, "Button_Rate", screen.PopUp_Rate.Trigger_ButtonClick_Rate, "RATE THE GAME");
+        ButtonTo(screen.PopUp_Rate.gameObject, "Button_Close", screen.PopUp_Rate.Trigger_ButtonClick_Close, "CLOSE");
+        screen.prefabGift = EngineHost.BuildPrefab(() => Icon(null, "Gift", "shop_icon_gift").gameObject);
+        Set(screen, "_wandsNotification", Child<NotificationItem>(screen.transform.Find("Button_Wands").gameObject, "notificationItem", false));
+        Set(screen, "_spellsNotification", Child<NotificationItem>(screen.transform.Find("Button_Spells").gameObject, "notificationItem", false));
         return screen;
+    }
+
+    /// <summary>The hint to try the LOCATIONS tab: its text fades in with the group on it.</summary>
+    static void LocationHint(LocationNotification hint)
+    {
+        hint.canvasGroup = hint.gameObject.AddComponent<CanvasGroup>();
+        Child<Text>(hint.gameObject, "Text").text = "TRY NEW LOCATIONS!";
+    }
+
+    /// <summary>The suggest-an-idea panel: the form (message and Send) and its three status texts.</summary>
+    static PanelSuggestIdea SuggestIdeaPanel(PanelSuggestIdea panel)
+    {
+        panel.Content = Child(panel.gameObject, "Content");
+        panel.Text_Message = Child<Text>(panel.Content, "Text_Message");
+        ButtonTo(panel.Content, "Button_Send", panel.Trigger_ButtonClick_Send, "SEND");
+        foreach ((string field, string text) in new[] { ("Text_Thanks", "THANK YOU!"), ("Text_Sending", "SENDING..."), ("Text_Error", "COULD NOT SEND. TRY AGAIN LATER") })
+        {
+            Text label = Child<Text>(panel.gameObject, field, false);
+            label.text = text;
+            Set(panel, field, label.gameObject);
+        }
+        return panel;
     }
 
     static PanelWands WandsScreen(GameObject canvas)

@@ -40,8 +40,9 @@ public static class PlayerLoop
             case "wait": EngineHost.Run(Number(words[1])); break;
             case "tap": Tap(words[1], words.Length > 2 ? words[2] : null, output); break;
             case "click": Pointer(words[1], output, "OnPointerDown", "OnPointerUp", "OnPointerClick"); break;
-            case "down": Pointer(words[1], output, "OnPointerDown"); break;
-            case "up": Pointer(words[1], output, "OnPointerUp"); break;
+            case "down": EngineHost.SetPointer(Input.mousePosition, true); Pointer(words[1], output, "OnPointerDown"); break;
+            case "up": EngineHost.SetPointer(Input.mousePosition, false); Pointer(words[1], output, "OnPointerUp"); break;
+            case "type": Type(words[1], string.Join(" ", words.Skip(2)), output); break;
             case "pointer": EngineHost.SetPointer(new Vector2(Number(words[1]), Number(words[2]))); break;
             case "pause": EngineHost.Pause(true); break;
             case "resume": EngineHost.Pause(false); break;
@@ -103,6 +104,14 @@ public static class PlayerLoop
             args = new[] { arg };
         }
         method.Invoke(instance, args);
+    }
+
+    /// <summary>Types a text into a field (the Text on that object), as the keyboard would.</summary>
+    static void Type(string name, string text, TextWriter output)
+    {
+        GameObject go = Find(name);
+        if (go == null || go.GetComponent<Text>() == null) output.WriteLine("no text field " + name);
+        else go.GetComponent<Text>().text = text;
     }
 
     static void Pointer(string name, TextWriter output, params string[] handlers)

@@ -91,6 +91,8 @@ public static partial class Scenes
         foreach (System.Reflection.FieldInfo f in typeof(CanvasPanels).GetFields())
             if (typeof(Component).IsAssignableFrom(f.FieldType))
                 f.SetValue(popups, Child(popups.gameObject, f.Name, false).AddComponent(f.FieldType));
+        OpenChestPanel(popups.Panel_OpenChest);
+        BoostPopups(popups);
         return popups;
     }
 

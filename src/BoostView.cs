@@ -110,7 +110,7 @@ public class BoostView : MonoBehaviour
 		sequence.Append(transform.DOScale(1f, 0.2f).SetEase(Ease.OutBack));
 	}
 
-	private void UpdateTimerAndDots()
+	public void UpdateTimerAndDots()
 	{
 		this.Text_Time.text = DataBoost.FormatedTime(this._boost.CurrentTime);
 		int num = DataBoost.TotalDots(this._boost.CurrentTime);

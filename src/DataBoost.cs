@@ -39,11 +39,11 @@ public class DataBoost
 		{
 			currTime = 0;
 		}
+		dataBoost._isPermanent = PlayerPrefs.GetInt("BoostPermanent_" + boostID.ToString()) == 1 ? true : false;
 		dataBoost.CurrentTime = currTime;
 		// A missing key reads as 0, so the free boost stays available until UseFreeBoost stores
 		// -1.
 		dataBoost._hasFreeBoost = PlayerPrefs.GetInt("BoostFirst_" + boostID.ToString()) == -1 ? false : true;
-		dataBoost._isPermanent = PlayerPrefs.GetInt("BoostPermanent_" + boostID.ToString()) == 1 ? true : false;
 		return dataBoost;
 	}
 
@@ -56,6 +56,7 @@ public class DataBoost
 	public void MakePermanent()
 	{
 		_isPermanent = true;
+		_state = BoostState.ACTIVE;
 		PlayerPrefs.SetInt("BoostPermanent_" + _boostID.ToString(), 1);
 	}
 	///////////////////////////////////////////////////////////////////////////////////////////// GETTERS

@@ -297,8 +297,18 @@ public class DataPlayer
 	{
 		// Keys are deleted before the chest leaves the list. The callback runs only if something
 		// is subscribed.
+		int index = _arrayDataWonChest.IndexOf(dataWonChest);
 		dataWonChest.ClearAll();
 		_arrayDataWonChest.Remove(dataWonChest);
+		// The chests after it move down one index, keys included, so the stored indices stay
+		// 0 to count - 1.
+		for (int i = index; i < _arrayDataWonChest.Count; i++)
+		{
+			foreach (string key in new[] { "WonChest_WonType_", "WonChest_ChestID_", "WonChest_Data_" })
+				PlayerPrefs.SetString(key + i, PlayerPrefs.GetString(key + (i + 1)));
+			_arrayDataWonChest[i].ClearAll();
+			_arrayDataWonChest[i].Init(i);
+		}
 		PlayerPrefs.SetInt("WonChests", _arrayDataWonChest.Count);
 		if (ManagerGame.CallBackUpdateChestCount != null)
 		{

@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The player's character, the sibling of ItemEnemyNew. It walks in from the left (ScrollBy),
 /// then stands, aims at the touch point and shoots its spell while the touch is held. Enemy
-/// bullets take its health; at zero it dies and reports "GameOver" to SceneGame. SceneGame drives
-/// it through EnterFrame.
+/// bullets take its health unless its shield is on; at zero it dies and reports "GameOver" to
+/// SceneGame. SceneGame drives it through EnterFrame.
 /// </summary>
 public class ItemPlayer : Character
 {
@@ -148,8 +148,15 @@ public class ItemPlayer : Character
 
 		ManagerSounds.PlayEffect2("spell_" + this._itemSpell.spellID + "_shoot");
 
+		// Boosts: POWERSHOT doubles the shot's damage, BIGWAND doubles its size (and so its reach).
+		DataPlayer player = ManagerGame.Instance.Player;
 		float power = UnityEngine.Random.Range(this._dataSpellStats.damageMin, this._dataSpellStats.damageMax);
-		this._itemSpell.Shoot(this._shootAngle, this._itemWand.PointTarget.position, power, 1, false, touchIndex);
+		if (player.dataBoostPowerShot.State == BoostState.ACTIVE)
+		{
+			power *= 2;
+		}
+		ItemBullet bullet = this._itemSpell.Shoot(this._shootAngle, this._itemWand.PointTarget.position, power, 1, false, touchIndex);
+		bullet.transform.localScale = Vector3.one * (player.dataBoostBigWand.State == BoostState.ACTIVE ? 2 : 1);
 	}
 
 	public void TouchUp()
@@ -167,7 +174,8 @@ public class ItemPlayer : Character
 
 		itemBullet.Hit(BulletHit.Body);
 
-		if (this.tutorialMode)
+		// The shield (the SHIELD boost) stops the bullet before it takes any health.
+		if (this.tutorialMode || this.Item_Shield.IsOn)
 			return;
 
 		this.healthValue -= itemBullet.Power;

@@ -54,7 +54,7 @@ public class ItemSpell : MonoBehaviour
     }
 
 
-    public void Shoot(float angle, Vector3 position, float power, float speedScale = 1, bool miss = false, int bulletID = -1)
+    public ItemBullet Shoot(float angle, Vector3 position, float power, float speedScale = 1, bool miss = false, int bulletID = -1)
     {
         ItemBullet bullet;
         // Reuse a pooled bullet when one is free; otherwise grow the pool, so Shoot never fails
@@ -74,6 +74,7 @@ public class ItemSpell : MonoBehaviour
         bullet.hasFrost = hasFrost;
         // Base bullet speed is 20, scaled by speedScale.
         bullet.Activate(angle, power, position, spellID, 20 * speedScale, miss);       
+        return bullet;
     }
 
     public void DisableLiveBullets()

@@ -1,12 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// In-game boost bar (the BoostView tiles under it). While a run is in play and not paused it
-/// ticks the boost timers. Blocked, its tiles take no taps.
+/// In-game boost bar (the BoostView tiles under it, and the pause button). While a run is in play
+/// and not paused it ticks the boost timers and shows them on its tiles. Blocked, its tiles take
+/// no taps.
 /// </summary>
 public class PanelBoosts : MonoBehaviour
 {
 	public CanvasGroup CG_Main;
+	public BoostView[] arrayBoostViews;
 
 	private bool _isGame;
 	private bool _paused;
@@ -50,6 +52,10 @@ public class PanelBoosts : MonoBehaviour
 		if (_isGame && !_paused && SceneGame.gameState == GameState.GAME)
 		{
 			ManagerGame.Instance.Player.EnterFrame();
+			for (int i = 0; i < arrayBoostViews.Length; i++)
+			{
+				arrayBoostViews[i].UpdateTimerAndDots();
+			}
 		}
 	}
 

@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Boosts panel opened over the game: paused during play, or from the finish screen. Its buttons
-/// report to SceneGame through CallBack: "Continue", "Replay" (pause mode) or "CloseOnFinish".
+/// report to SceneGame through CallBack: "Continue", "Boost" (play on with the boosts),
+/// "Replay" (pause mode) or "CloseOnFinish".
 /// </summary>
 public class PanelBoostsInGame : MonoBehaviour
 {
@@ -32,6 +33,12 @@ public class PanelBoostsInGame : MonoBehaviour
 	{
 		Hide();
 		Send(_isFinish ? "CloseOnFinish" : "Continue");
+	}
+
+	public void Trigger_ButtonClick_Boost()
+	{
+		Hide();
+		Send(_isFinish ? "CloseOnFinish" : "Boost");
 	}
 
 	public void Trigger_ButtonClick_Replay()

@@ -524,7 +524,7 @@ public class PanelChars1 : SceneBase
             {
 				Shop.SetChar((DataChar) Scroll_Items.SelectedItem.Product);
 
-				Scroll_Items.SelectedItem.UpdateUI();
+				Scroll_Items.SelectedItem.SetData(Scroll_Items.SelectedItem.Product);
 
 				Scroll_Items.SelectedItem.Select(true);
 

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// In-game chest counter; GO_Icon is where won chests fly to. It sits at one place during play
-/// and at another on the finish screen.
+/// Held-chest counter, following every removal. In the game GO_Icon is where won chests fly to,
+/// and it sits at one place during play and at another on the finish screen.
 /// </summary>
 public class PanelChestsButton : MonoBehaviour
 {
@@ -21,6 +21,17 @@ public class PanelChestsButton : MonoBehaviour
 	private void Awake()
 	{
 		_instance = this;
+		ManagerGame.CallBackUpdateChestCount += UpdateChestCount;
+	}
+
+	private void Start()
+	{
+		UpdateChestCount();
+	}
+
+	private void OnDestroy()
+	{
+		ManagerGame.CallBackUpdateChestCount -= UpdateChestCount;
 	}
 
 	public void UpdateChestCount()

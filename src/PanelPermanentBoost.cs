@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Offer to buy a boost for good with real money. The grant itself comes through
-/// ManagerGame.MakeInAppAction; this panel announces it and closes.
+/// ManagerGame.MakeInAppAction; this panel announces it and closes, or announces the failure.
 /// </summary>
 public class PanelPermanentBoost : MonoBehaviour
 {
@@ -27,11 +27,13 @@ public class PanelPermanentBoost : MonoBehaviour
 	private void OnEnable()
 	{
 		ManagerPurchase.Instance.CallBack_ProductPurchased += CallBack_ProductPurchased;
+		ManagerPurchase.Instance.CallBack_OnPurchaseFailed += CallBack_OnPurchaseFailed;
 	}
 
 	private void OnDisable()
 	{
 		ManagerPurchase.Instance.CallBack_ProductPurchased -= CallBack_ProductPurchased;
+		ManagerPurchase.Instance.CallBack_OnPurchaseFailed -= CallBack_OnPurchaseFailed;
 	}
 
 	private static InAppProduct GetProduct(Boosts boostID)
@@ -63,6 +65,12 @@ public class PanelPermanentBoost : MonoBehaviour
 			CanvasPanels.OnPermanentBoostPurchased(_boost);
 		}
 		Hide();
+		CanvasPanels.Instance.Panel_InAppPurchaseStatus.Open(PanelInAppPurchaseStatus.EState.Successful);
+	}
+
+	private void CallBack_OnPurchaseFailed(InAppProduct product, string reason)
+	{
+		CanvasPanels.Instance.Panel_InAppPurchaseStatus.Open(Application.internetReachability == NetworkReachability.NotReachable ? PanelInAppPurchaseStatus.EState.NoConnection : PanelInAppPurchaseStatus.EState.Failed);
 	}
 
 	public void Trigger_ButtonClick_Buy()

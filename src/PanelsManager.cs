@@ -397,6 +397,7 @@ public class PanelsManager : MonoBehaviour
 
     public void Trigger_ButtonClick_SuggestIdea()
     {
+        panelSuggestIdea.gameObject.SetActive(true);
     }
 
     #endregion

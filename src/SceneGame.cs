@@ -303,6 +303,8 @@ public class SceneGame : MonoBehaviour {
         // The revive cost is logged with the revive count as it stands before AddRevive increments
         // it.
         ManagerAnalytics.Analytics_ResourceRemove("Coins", ManagerGame.Instance.ReviveCoins, "revive", "revive_" + ManagerAnalytics.IntToString(ManagerGame.Instance.Player.ReviveCount));
+        ManagerGame.Instance.Player.SubCoins(ManagerGame.Instance.ReviveCoins);
+        Panel_Coins.UpdateContent();
         ManagerGame.Instance.Player.AddRevive();
 
         Panel_Boosts.Activate();

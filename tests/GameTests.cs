@@ -9,7 +9,7 @@ using Xunit;
 public class GameTests
 {
     /// <summary>A new player taps Play on the menu; the game scene loads and the player walks in.</summary>
-    static SceneGame Play(bool tutorialDone = true, string location = "School", int level = 0)
+    internal static SceneGame Play(bool tutorialDone = true, string location = "School", int level = 0)
     {
         GameRun.NewPlayer();
         GameRun.Launch();
@@ -23,13 +23,13 @@ public class GameTests
         return SceneGame.Instance;
     }
 
-    static void Do(string command)
+    internal static void Do(string command)
     {
         PlayerLoop.Execute(command.Split(' '), TextWriter.Null);
     }
 
     /// <summary>Aims at the enemy and holds the touch until it falls, as a player would.</summary>
-    static void ShootDown(ItemEnemyNew enemy)
+    internal static void ShootDown(ItemEnemyNew enemy)
     {
         EngineHost.SetPointer(Camera.main.WorldToScreenPoint(enemy.Point_Center.position));
         Do("down Button_Attack");
@@ -42,7 +42,7 @@ public class GameTests
     }
 
     /// <summary>One bolt of the player's spell, fired from just beside the point at it (touch 0).</summary>
-    static void Bolt(Vector3 at, float power)
+    internal static void Bolt(Vector3 at, float power)
     {
         ItemPlayer.Instance._itemSpell.Shoot(0f, at - new Vector3(0.3f, 0f, 0f), power, 1, false, 0);
         EngineHost.Step();

@@ -7,13 +7,13 @@ using Xunit;
 /// <summary>The main menu (issue 3), played through the player loop on the scene host/ builds.</summary>
 public class MenuTests
 {
-    static void Do(string line)
+    internal static void Do(string line)
     {
         PlayerLoop.Execute(line.Split(' '), TextWriter.Null);
     }
 
     /// <summary>A new player through the quiz onto the heroes screen, its level and setup made first.</summary>
-    static DataPlayer ToHeroes(int level = 1, System.Action setup = null)
+    internal static DataPlayer ToHeroes(int level = 1, System.Action setup = null)
     {
         GameRun.NewPlayer();
         GameRun.Launch();
@@ -25,7 +25,7 @@ public class MenuTests
         return ManagerGame.Instance.Player;
     }
 
-    static bool Active(string name)
+    internal static bool Active(string name)
     {
         return EngineHost.LiveObjects().Any(g => g.name == name && g.activeInHierarchy);
     }

@@ -72,6 +72,7 @@ namespace AppodealAds.Unity.Api
             return true;
         }
 
-        public static void hide(int adTypes) { }
+        // Only banners can be hidden; the hide is printed as a show is.
+        public static void hide(int adTypes) { Console.WriteLine("Appodeal: hide BANNER_BOTTOM"); }
     }
 }
