@@ -108,6 +108,7 @@ public static partial class Scenes
         finish.CG_UpgadeNotification = Child<CanvasGroup>(home, "CG_UpgadeNotification");
         finish.SC_NotificationItem = Child<NotificationItem>(finish.CG_UpgadeNotification.gameObject, "SC_NotificationItem");
         ButtonTo(content, "Button_Share", finish.Trigger_ButtonClick_Share, "SHARE");
+        ButtonTo(content, "Button_Boost", finish.Trigger_ButtonClick_Boost, "BOOSTS");
         finish.SC_ForceToUpgrade = Hint(content, "SC_ForceToUpgrade");
         finish.prefabPanelNewItemsInGame = BlankPanel("PanelNewItemsInGame");
         finish.prefabPanelNotEnoughCoinsInGame = BlankPanel("PanelNotEnoughCoinsInGame");
