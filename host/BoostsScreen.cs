@@ -26,7 +26,7 @@ public static partial class Scenes
 
     /// <summary>The in-game boost bar (its tiles under the group that blocks them, the pause button beside), the
     /// boosts panel it opens, and the shield the player shows while that boost is on.</summary>
-    static void BoostsInGame(SceneGame game, GameObject canvas)
+    static void BoostsInGame(SceneGame game)
     {
         PanelBoosts bar = game.Panel_Boosts;
         bar.CG_Main = Child<CanvasGroup>(bar.gameObject, "CG_Main");

@@ -60,7 +60,7 @@ public static partial class Scenes
         game.Panel_Coins.transform.localPosition = new Vector3(5f, 12f, 0f);
         game.Panel_Chests = Faded<PanelChestsButton>(canvas, "Panel_Chests");
         game.Panel_Boosts = Faded<PanelBoosts>(canvas, "Panel_Boosts");
-        BoostsInGame(game, canvas);
+        BoostsInGame(game);
         game.Panel_Level = Child<PanelLevel>(canvas, "Panel_Level");
         game.Panel_Level.prefabChest = EngineHost.BuildPrefab(() => new GameObject("ItemChestOnLine").AddComponent<ItemChestOnLine>().gameObject).GetComponent<ItemChestOnLine>();
         game.Panel_LevelUp = Child<PanelLevelUp>(canvas, "Panel_LevelUp", false);

@@ -36,10 +36,7 @@ public class DoorsGlobal : MonoBehaviour
 
 	public void CloseDoorsLoadMenu()
 	{
-		CG_Doors.DOKill(false);
-		CG_Doors.gameObject.SetActive(true);
-		CG_Doors.blocksRaycasts = true;
-		CG_Doors.DOFade(1f, fadeTime).OnComplete(() => {
+		Close(() => {
 			SceneManager.LoadScene("MainMenu");
 			// The menu does not open these doors itself.
 			Open();
@@ -48,12 +45,17 @@ public class DoorsGlobal : MonoBehaviour
 
 	public void CloseDoorsLoadGame()
 	{
-		CG_Doors.DOKill(false);
-		CG_Doors.gameObject.SetActive(true);
-		CG_Doors.blocksRaycasts = true;
-		CG_Doors.DOFade(1f, fadeTime).OnComplete(() => {
+		Close(() => {
 			ManagerApp.currentSceneID = AppScene.GAME;
 			SceneManager.LoadScene("Game");
 		});
+	}
+
+	void Close(TweenCallback onClosed)
+	{
+		CG_Doors.DOKill(false);
+		CG_Doors.gameObject.SetActive(true);
+		CG_Doors.blocksRaycasts = true;
+		CG_Doors.DOFade(1f, fadeTime).OnComplete(onClosed);
 	}
 }

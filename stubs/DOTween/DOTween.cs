@@ -41,11 +41,6 @@ namespace DG.Tweening
 
         public static Sequence Sequence() { return Add(new Sequence()); }
 
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        {
-            return Add(new TweenerCore<float>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t));
-        }
-
         internal static T Add<T>(T t) where T : Tween { tweens.Add(t); return t; }
 
         public static int Kill(object target, bool complete = false)

@@ -10,7 +10,6 @@ namespace DG.Tweening
         private static float F(float a, float b, float t) { return a + (b - a) * t; }
         private static Vector2 V2(Vector2 a, Vector2 b, float t) { return new Vector2(F(a.x, b.x, t), F(a.y, b.y, t)); }
         private static Vector3 V3(Vector3 a, Vector3 b, float t) { return new Vector3(F(a.x, b.x, t), F(a.y, b.y, t), F(a.z, b.z, t)); }
-        private static Color C(Color a, Color b, float t) { return new Color(F(a.r, b.r, t), F(a.g, b.g, t), F(a.b, b.b, t), F(a.a, b.a, t)); }
         private static float Angle(float a, float b, float t) { return a + ((((b - a) % 360f) + 540f) % 360f - 180f) * t; }
         private static Vector3 Euler(Vector3 a, Vector3 b, float t) { return new Vector3(Angle(a.x, b.x, t), Angle(a.y, b.y, t), Angle(a.z, b.z, t)); }
 
@@ -30,43 +29,23 @@ namespace DG.Tweening
 
         public static Tweener DOMove(this Transform t, Vector3 end, float d, bool snapping = false)
         { return Make(t, () => t.position, v => t.position = v, end, d, V3); }
-        public static Tweener DOMoveX(this Transform t, float end, float d, bool snapping = false)
-        { return Make<float>(t, () => t.position.x, x => { var p = t.position; p.x = x; t.position = p; }, end, d, F); }
-        public static Tweener DOMoveY(this Transform t, float end, float d, bool snapping = false)
-        { return Make<float>(t, () => t.position.y, y => { var p = t.position; p.y = y; t.position = p; }, end, d, F); }
         public static Tweener DOLocalMove(this Transform t, Vector3 end, float d, bool snapping = false)
         { return Make(t, () => t.localPosition, v => t.localPosition = v, end, d, V3); }
-        public static Tweener DOLocalMoveX(this Transform t, float end, float d, bool snapping = false)
-        { return Make<float>(t, () => t.localPosition.x, x => { var p = t.localPosition; p.x = x; t.localPosition = p; }, end, d, F); }
-        public static Tweener DOLocalMoveY(this Transform t, float end, float d, bool snapping = false)
-        { return Make<float>(t, () => t.localPosition.y, y => { var p = t.localPosition; p.y = y; t.localPosition = p; }, end, d, F); }
         public static Tweener DOScale(this Transform t, Vector3 end, float d)
         { return Make(t, () => t.localScale, v => t.localScale = v, end, d, V3); }
         public static Tweener DOScale(this Transform t, float end, float d)
         { return t.DOScale(new Vector3(end, end, end), d); }
         public static Tweener DORotate(this Transform t, Vector3 end, float d)
         { return Make(t, () => t.eulerAngles, v => t.eulerAngles = v, end, d, Euler); }
-        public static Tweener DOLocalRotate(this Transform t, Vector3 end, float d)
-        { return Make(t, () => t.localEulerAngles, v => t.localEulerAngles = v, end, d, Euler); }
 
         public static Tweener DOAnchorPos(this RectTransform t, Vector2 end, float d, bool snapping = false)
         { return Make(t, () => t.anchoredPosition, v => t.anchoredPosition = v, end, d, V2); }
-        public static Tweener DOAnchorPosX(this RectTransform t, float end, float d, bool snapping = false)
-        { return Make<float>(t, () => t.anchoredPosition.x, x => { var p = t.anchoredPosition; p.x = x; t.anchoredPosition = p; }, end, d, F); }
-        public static Tweener DOAnchorPosY(this RectTransform t, float end, float d, bool snapping = false)
-        { return Make<float>(t, () => t.anchoredPosition.y, y => { var p = t.anchoredPosition; p.y = y; t.anchoredPosition = p; }, end, d, F); }
-        public static Tweener DOSizeDelta(this RectTransform t, Vector2 end, float d, bool snapping = false)
-        { return Make(t, () => t.sizeDelta, v => t.sizeDelta = v, end, d, V2); }
 
         public static Tweener DOFade(this CanvasGroup g, float end, float d)
         { return Make<float>(g, () => g.alpha, a => g.alpha = a, end, d, F); }
         public static Tweener DOFade(this AudioSource s, float end, float d)
         { return Make<float>(s, () => s.volume, v => s.volume = v, end, d, F); }
         public static Tweener DOFade(this Image i, float end, float d) { return Fade(i, () => i.color, c => i.color = c, end, d); }
-        public static Tweener DOFade(this Text i, float end, float d) { return Fade(i, () => i.color, c => i.color = c, end, d); }
         public static Tweener DOFade(this SpriteRenderer i, float end, float d) { return Fade(i, () => i.color, c => i.color = c, end, d); }
-        public static Tweener DOColor(this Image i, Color end, float d) { return Make(i, () => i.color, c => i.color = c, end, d, C); }
-        public static Tweener DOColor(this Text i, Color end, float d) { return Make(i, () => i.color, c => i.color = c, end, d, C); }
-        public static Tweener DOColor(this SpriteRenderer i, Color end, float d) { return Make(i, () => i.color, c => i.color = c, end, d, C); }
     }
 }

@@ -131,7 +131,6 @@ namespace DG.Tweening
         internal override float Duration { get { return duration; } }
 
         public Sequence Append(Tween t) { return Insert(duration, t); }
-        public Sequence Join(Tween t) { return Insert(lastPos, t); }
         public Sequence AppendInterval(float interval) { duration += interval; return this; }
         public Sequence AppendCallback(TweenCallback callback) { return InsertCallback(duration, callback); }
 
@@ -192,23 +191,11 @@ namespace DG.Tweening
             if (t != null) { t.loops = loops; t.loopType = loopType; }
             return t;
         }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { if (t != null) t.delay = delay; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { if (t != null) t.target = target; return t; }
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween { return t; }
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onComplete = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onUpdate = action; return t; }
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onStart = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onKill = action; return t; }
     }
 
     public static class TweenExtensions
     {
         public static void Kill(this Tween t, bool complete = false) { if (t != null) t.DoKill(complete); }
-        public static void Complete(this Tween t) { if (t != null) t.DoKill(true); }
-        public static bool IsActive(this Tween t) { return t != null && t.active; }
-        public static bool IsPlaying(this Tween t) { return t != null && t.active && t.playing; }
-        public static T Pause<T>(this T t) where T : Tween { if (t != null) t.playing = false; return t; }
-        public static T Play<T>(this T t) where T : Tween { if (t != null) t.playing = true; return t; }
     }
 }

@@ -23,13 +23,10 @@ namespace SimpleJSON
         public virtual string Value { get { return ""; } set { } }
         public virtual int Count { get { return 0; } }
         public virtual IEnumerable<JSONNode> Children { get { yield break; } }
-        public virtual IEnumerable<string> Keys { get { yield break; } }
         public IEnumerator<JSONNode> GetEnumerator() { return Children.GetEnumerator(); }
 
         public virtual void Add(string key, JSONNode item) { }
         public void Add(JSONNode item) { Add(null, item); }
-        public virtual JSONNode Remove(string key) { return null; }
-        public virtual JSONNode Remove(int index) { return null; }
 
         public virtual double AsDouble
         {
@@ -41,13 +38,11 @@ namespace SimpleJSON
         }
         public float AsFloat { get { return (float)AsDouble; } }
         public int AsInt { get { return (int)AsDouble; } }
-        public long AsLong { get { return (long)AsDouble; } }
         public virtual bool AsBool
         {
             get { bool v; return bool.TryParse(Value, out v) ? v : !string.IsNullOrEmpty(Value); }
         }
         public virtual JSONArray AsArray { get { return this as JSONArray ?? new JSONArray(); } }
-        public virtual JSONObject AsObject { get { return this as JSONObject ?? new JSONObject(); } }
 
         public override string ToString()
         {
@@ -99,13 +94,7 @@ namespace SimpleJSON
         public static implicit operator JSONNode(string s) { return s == null ? (JSONNode)new JSONNull() : new JSONString(s); }
         public static implicit operator JSONNode(int n) { return new JSONNumber(n); }
         public static implicit operator JSONNode(float n) { return new JSONNumber(n); }
-        public static implicit operator JSONNode(double n) { return new JSONNumber(n); }
-        public static implicit operator JSONNode(bool b) { return new JSONBool(b); }
         public static implicit operator string(JSONNode d) { return d == null ? null : d.Value; }
-        public static implicit operator int(JSONNode d) { return d == null ? 0 : d.AsInt; }
-        public static implicit operator float(JSONNode d) { return d == null ? 0f : d.AsFloat; }
-        public static implicit operator double(JSONNode d) { return d == null ? 0.0 : d.AsDouble; }
-        public static implicit operator bool(JSONNode d) { return d != null && d.AsBool; }
 
         public static JSONNode Parse(string text)
         {

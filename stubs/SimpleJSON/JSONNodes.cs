@@ -30,14 +30,6 @@ namespace SimpleJSON
         public override IEnumerable<JSONNode> Children { get { return list.ToArray(); } }
         public override void Add(string key, JSONNode item) { list.Add(item ?? new JSONNull()); }
 
-        public override JSONNode Remove(int index)
-        {
-            if (index < 0 || index >= list.Count) return null;
-            var n = list[index];
-            list.RemoveAt(index);
-            return n;
-        }
-
         internal override void Write(StringBuilder sb)
         {
             sb.Append('[');
@@ -83,11 +75,6 @@ namespace SimpleJSON
             get { return pairs.ConvertAll(p => p.Value); }
         }
 
-        public override IEnumerable<string> Keys
-        {
-            get { return pairs.ConvertAll(p => p.Key); }
-        }
-
         public override void Add(string key, JSONNode item)
         {
             if (item == null) item = new JSONNull();
@@ -95,21 +82,6 @@ namespace SimpleJSON
             int i = IndexOf(key);
             if (i >= 0) pairs[i] = new KeyValuePair<string, JSONNode>(key, item);
             else pairs.Add(new KeyValuePair<string, JSONNode>(key, item));
-        }
-
-        public override JSONNode Remove(string key)
-        {
-            int i = IndexOf(key);
-            if (i < 0) return null;
-            var n = pairs[i].Value;
-            pairs.RemoveAt(i);
-            return n;
-        }
-
-        public override JSONNode Remove(int index)
-        {
-            if (index < 0 || index >= pairs.Count) return null;
-            return Remove(pairs[index].Key);
         }
 
         internal override void Write(StringBuilder sb)
@@ -230,7 +202,6 @@ namespace SimpleJSON
         }
 
         public override JSONArray AsArray { get { return Set(new JSONArray()); } }
-        public override JSONObject AsObject { get { return Set(new JSONObject()); } }
         public override bool Equals(object obj) { return IsNullish(obj); }
         public override int GetHashCode() { return 0; }
         internal override void Write(StringBuilder sb) { }

@@ -14,16 +14,12 @@ namespace UnityEngine.Events
         [NonSerialized] List<Delegate> _calls;
         internal List<Delegate> Calls { get { return _calls ?? (_calls = new List<Delegate>()); } }
         internal void Add(Delegate d) { if (d != null) Calls.Add(d); }
-        internal void Remove(Delegate d) { Calls.RemoveAll(c => c.Equals(d)); }
-        public void RemoveAllListeners() { Calls.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Add(call); }
-        public void RemoveListener(UnityAction call) { Remove(call); }
         public void Invoke() { foreach (UnityAction a in Calls.ToArray()) a(); }
     }
 
@@ -31,7 +27,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in Calls.ToArray()) a(arg0); }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine.Networking
     public class DownloadHandler
     {
         public byte[] data { get; internal set; }
-        public string text { get { return data == null ? "" : Encoding.UTF8.GetString(data); } }
     }
 
     public class DownloadHandlerBuffer : DownloadHandler { }
@@ -33,7 +32,6 @@ namespace UnityEngine.Networking
         bool _mapped, _settled;
         volatile bool _done;
 
-        public UnityWebRequest() { }
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 
         public string url { get; set; }
@@ -43,7 +41,6 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public bool isNetworkError { get; private set; }
-        public bool isHttpError { get { return responseCode >= 400; } }
 
         public bool isDone
         {

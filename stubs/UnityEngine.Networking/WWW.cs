@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         readonly List<string> _fields = new List<string>();
         public void AddField(string fieldName, string value) { _fields.Add(WebUtility.UrlEncode(fieldName) + "=" + WebUtility.UrlEncode(value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
         public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
         public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", _fields)); } }
     }
@@ -23,16 +22,12 @@ namespace UnityEngine
         readonly UnityWebRequest _request;
 
         public WWW(string url) : this(UnityWebRequest.Get(url)) { }
-        public WWW(string url, WWWForm form) : this(UnityWebRequest.Post(url, form)) { }
         WWW(UnityWebRequest request) { _request = request; _request.SendWebRequest(); }
 
         public string url { get { return _request.url; } }
         public bool isDone { get { return _request.isDone; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public override bool keepWaiting { get { return !isDone; } }
-        public string error { get { return isDone ? _request.error : null; } }
         public byte[] bytes { get { return isDone && _request.downloadHandler.data != null ? _request.downloadHandler.data : new byte[0]; } }
-        public string text { get { return isDone ? _request.downloadHandler.text : ""; } }
 
         public Texture2D texture
         {

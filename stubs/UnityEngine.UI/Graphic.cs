@@ -9,34 +9,22 @@ namespace UnityEngine.UI
         public virtual Color color { get { return _color; } set { _color = value; } }
         public virtual bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public virtual void SetNativeSize() { }
     }
 
-    public abstract class MaskableGraphic : Graphic
+    public class Image : Graphic
     {
-        public bool maskable { get; set; } = true;
-    }
-
-    public class Image : MaskableGraphic
-    {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        float _fill = 1f;
         public Sprite sprite { get; set; }
-        public Type type { get; set; }
-        public bool preserveAspect { get; set; }
-        public float fillAmount { get { return _fill; } set { _fill = Mathf.Clamp01(value); } }
 
-        public override void SetNativeSize()
+        public void SetNativeSize()
         {
             if (sprite != null && rectTransform != null)
                 rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
         }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         string _text = "";
         public virtual string text { get { return _text; } set { _text = value ?? ""; } }
-        public int fontSize { get; set; } = 14;
     }
 }

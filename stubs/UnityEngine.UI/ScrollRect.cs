@@ -44,8 +44,6 @@ namespace UnityEngine.UI
             set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; }
         }
 
-        public void StopMovement() { velocity = Vector2.zero; }
-
         void LateUpdate()
         {
             if (content == null) return;

@@ -10,13 +10,7 @@ namespace UnityEngine
         public float length { get; internal set; }
         public float normalizedTime { get; internal set; }
         public float speed { get; internal set; }
-        public bool loop { get { return false; } }
-        public int shortNameHash { get { return Animator.StringToHash(name ?? ""); } }
-        public int fullPathHash { get { return Animator.StringToHash("Base Layer." + (name ?? "")); } }
-        public bool IsName(string name) { return this.name == name || "Base Layer." + this.name == name; }
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     public sealed class Animator : Behaviour
     {
@@ -34,8 +28,6 @@ namespace UnityEngine
         bool fresh;
 
         public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
 
         public void AddClip(string trigger, float length, params (float time, string method)[] events)
         {
@@ -60,37 +52,13 @@ namespace UnityEngine
             fresh = true;
         }
 
-        public static int StringToHash(string name)
-        {
-            unchecked { int h = 17; foreach (char c in name) h = h * 31 + c; return h; }
-        }
-
         public void SetTrigger(string name)
         {
             if (!onEnabled) return;
             parameters[name] = true;
             if (clips.ContainsKey(name)) { parameters.Remove(name); PlayState(name); }
         }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
-        public void SetBool(string name, bool value)
-        {
-            if (!onEnabled) return;
-            parameters[name] = value;
-            if (value) PlayState(name);
-        }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-        public void Play(string stateName) { Play(stateName, -1, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime = 0f)
-        {
-            if (!onEnabled) return;
-            PlayState(stateName);
-            if (current != null && state == stateName && normalizedTime > 0) { elapsed = normalizedTime * current.length; fresh = false; }
-        }
-        public void Rebind() { if (onEnabled) OnEnable(); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {

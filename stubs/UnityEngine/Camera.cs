@@ -18,21 +18,10 @@ namespace UnityEngine
                 return cameras.Find(c => c.go != null && !c.go.isAsset && c.enabled && c.go.activeInHierarchy && c.go.CompareTag("MainCamera"));
             }
         }
-        public static Camera[] allCameras { get { return cameras.FindAll(c => !c.isDead && c.go != null && !c.go.isAsset && c.onEnabled).ToArray(); } }
 
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         public float aspect { get { return aspectOverride ?? (float)Screen.width / Screen.height; } set { aspectOverride = value; } }
-        public void ResetAspect() { aspectOverride = null; }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
-        public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
 
         public Vector3 WorldToViewportPoint(Vector3 p)
         {

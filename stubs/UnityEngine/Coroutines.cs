@@ -25,7 +25,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -35,34 +34,12 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly double until;
-        public WaitForSecondsRealtime(float time) { until = Time.unscaledClock + time; }
-        public override bool keepWaiting { get { return Time.unscaledClock + 1e-6 < until; } }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         bool doneField;
         public virtual bool isDone { get { return doneField; } }
         public virtual float progress { get; protected internal set; }
         public virtual bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         protected internal void SetDone()
         {
@@ -93,10 +70,6 @@ namespace UnityEngine
         }
 
         internal static void Stop(MonoBehaviour owner, Coroutine co) { if (co != null && co.owner == owner) co.done = true; }
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var co in running) if (co.owner == owner && co.root == routine) co.done = true;
-        }
         internal static void StopAll(MonoBehaviour owner)
         {
             foreach (var co in running) if (ReferenceEquals(co.owner, owner)) co.done = true;

@@ -109,13 +109,6 @@ namespace UnityEngine
             return g.isAsset ? new List<GameObject> { g } : roots;
         }
 
-        internal static void SetRootIndex(GameObject g, int index)
-        {
-            if (g.isAsset) return;
-            roots.Remove(g);
-            roots.Insert(Mathf.Clamp(index, 0, roots.Count), g);
-        }
-
         internal static void Keep(Object o)
         {
             var g = o as GameObject ?? (o as Component)?.go;
@@ -128,8 +121,6 @@ namespace UnityEngine
                 if (!r.isDead)
                     foreach (var g in r.Tree(true)) yield return g;
         }
-
-        internal static IEnumerable<GameObject> Roots() { return roots.Where(r => !r.isDead).ToArray(); }
 
         internal static string PathOf(GameObject g)
         {

@@ -66,6 +66,5 @@ namespace UnityEngine
 
         public static void SetPointer(Vector2 screenPos, bool? buttonDown = null) { Input.Set(screenPos, buttonDown); }
         public static void SetReachability(NetworkReachability r) { Application.reachability = r; }
-        public static void SetScreen(int width, int height, float dpi = 440f) { Screen.w = width; Screen.h = height; Screen.dpiValue = dpi; }
     }
 }

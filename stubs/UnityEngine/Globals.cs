@@ -10,13 +10,7 @@ namespace UnityEngine
         static float scale = 1f;
 
         public static float deltaTime { get; private set; } = Step;
-        public static float unscaledDeltaTime { get { return Step; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get { return (float)clock; } }
-        public static float unscaledTime { get { return (float)unscaledClock; } }
-        public static float realtimeSinceStartup { get { return (float)unscaledClock; } }
-        public static float timeSinceLevelLoad { get { return (float)(clock - levelStart); } }
         public static int frameCount { get; private set; }
         public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); deltaTime = Step * scale; } }
 
@@ -65,23 +59,12 @@ namespace UnityEngine
             if (min < max) return min + (int)(Next() % (uint)(max - min));
             return max + 1 + (int)(Next() % (uint)(min - max));
         }
-        public static Vector2 insideUnitCircle
-        {
-            get { double a = value * 2 * Math.PI, r = Math.Sqrt(value); return new Vector2((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a))); }
-        }
-        public static Vector3 onUnitSphere
-        {
-            get { double z = value * 2 - 1, a = value * 2 * Math.PI, r = Math.Sqrt(1 - z * z); return new Vector3((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a)), (float)z); }
-        }
-        public static Vector3 insideUnitSphere { get { return onUnitSphere * (float)Math.Pow(value, 1.0 / 3); } }
-        public static Quaternion rotation { get { return Quaternion.Euler(value * 360, value * 360, value * 360); } }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 rawPosition { get; set; }
         public Vector2 deltaPosition { get; set; }
@@ -97,14 +80,8 @@ namespace UnityEngine
         static int downFrame = -1, upFrame = -1, moveFrame = -1;
 
         public static Vector3 mousePosition { get { return pointer; } }
-        public static bool mousePresent { get { return true; } }
-        public static bool touchSupported { get { return true; } }
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool GetMouseButton(int button) { return button == 0 && down; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && downFrame == Time.frameCount; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && upFrame == Time.frameCount; }
         public static int touchCount { get { return down || upFrame == Time.frameCount ? 1 : 0; } }
-        public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }
 
         public static Touch GetTouch(int index)
         {
@@ -141,10 +118,6 @@ namespace UnityEngine
         internal static float dpiValue = 440f;
         public static int width { get { return w; } }
         public static int height { get { return h; } }
-        public static float dpi { get { return dpiValue; } }
-        public static bool fullScreen { get; set; } = true;
-        public static int sleepTimeout { get; set; }
-        public static void SetResolution(int width, int height, bool fullscreen) { w = width; h = height; }
         internal static void Reset() { w = 1080; h = 1920; dpiValue = 440f; }
     }
 }

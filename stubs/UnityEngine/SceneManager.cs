@@ -12,10 +12,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
         public string name { get; }
         public int buildIndex { get; }
-        public string path { get { return "Assets/Scenes/" + name + ".unity"; } }
-        public bool isLoaded { get { return name != null; } }
-        public bool IsValid() { return name != null; }
-        public GameObject[] GetRootGameObjects() { return Engine.Roots().Where(g => !g.kept).ToArray(); }
         public override string ToString() { return name; }
     }
 
@@ -29,8 +25,6 @@ namespace UnityEngine.SceneManagement
         static Scene active = new Scene("", -1);
 
         public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static int sceneCount { get { return 1; } }
-        public static int sceneCountInBuildSettings { get { return order.Count; } }
         public static Scene GetActiveScene() { return active; }
 
         internal static void Register(string name, Action build)
@@ -41,7 +35,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) { Queue(sceneName, mode, null); }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(order[sceneBuildIndex]); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {

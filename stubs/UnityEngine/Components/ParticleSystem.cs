@@ -7,8 +7,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        bool _playing = true, _paused, _loop = true;
-        float _speed = 1f, _duration = 5f;
+        bool _playing = true, _paused;
+        float _speed = 1f;
         Vector3 _shapeScale = Vector3.one;
 
         public struct MainModule
@@ -16,8 +16,6 @@ namespace UnityEngine
             readonly ParticleSystem _ps;
             internal MainModule(ParticleSystem ps) { _ps = ps; }
             public float simulationSpeed { get { return _ps._speed; } set { _ps._speed = value; } }
-            public bool loop { get { return _ps._loop; } set { _ps._loop = value; } }
-            public float duration { get { return _ps._duration; } set { _ps._duration = value; } }
         }
 
         public struct ShapeModule
@@ -29,17 +27,11 @@ namespace UnityEngine
 
         public MainModule main { get { return new MainModule(this); } }
         public ShapeModule shape { get { return new ShapeModule(this); } }
-        public bool isPlaying { get { return _playing && !_paused; } }
-        public bool isPaused { get { return _paused; } }
-        public bool isStopped { get { return !_playing; } }
-        public bool isEmitting { get { return isPlaying; } }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren) { Each(withChildren, p => { p._playing = true; p._paused = false; }); }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting) { Each(withChildren, p => { p._playing = false; p._paused = false; }); }
-        public void Pause(bool withChildren = true) { Each(withChildren, p => p._paused = p._playing); }
-        public void Clear(bool withChildren = true) { }
 
         void Each(bool withChildren, Action<ParticleSystem> action)
         {
