@@ -133,11 +133,12 @@ public class ItemPlayer : Character
 
 	/// <summary>
 	/// Called every frame while the touch is held; shoots once per charShootInterval. The touch
-	/// index goes on the bullet, so SceneGame can count kills per touch.
+	/// index goes on the bullet, so SceneGame can count kills per touch; a touch held from before
+	/// the run (index -1) has no slot and does not shoot until the player presses again.
 	/// </summary>
 	public void TouchDown(int touchIndex)
 	{
-		if (this.charState != CharState.IDLE)
+		if (this.charState != CharState.IDLE || touchIndex < 0)
 			return;
 
 		this.SetCharacterAnimState(CharAnimationState.Shoot);

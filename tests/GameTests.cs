@@ -82,6 +82,28 @@ public class GameTests
     }
 
     [Fact]
+    public void AFingerHeldFromTheTutorialIntoTheRunShootsAgainOncePressedAndItsKillCounts()
+    {
+        SceneGame game = Play(tutorialDone: false);
+        ItemEnemyNew enemy = Assert.Single(game._arrayItemEnemy);
+        Do("down Button_Attack");
+        for (int i = 0; i < 600 && (game.tutorialMode || i < 300); i++)
+        {
+            enemy = game._arrayItemEnemy.FirstOrDefault(e => e.charState == CharState.IDLE) ?? enemy;
+            EngineHost.SetPointer(Camera.main.WorldToScreenPoint(enemy.Point_Center.position));
+            EngineHost.Step();
+        }
+        Assert.False(game.tutorialMode);
+        Assert.Equal(CharState.IDLE, enemy.charState);
+
+        Do("up Button_Attack");
+        ShootDown(enemy);
+        EngineHost.Run(1f);
+        Assert.Equal(1, ManagerGame.Instance.Player.CurrentScore);
+        Assert.DoesNotContain(enemy, game._arrayItemEnemy);
+    }
+
+    [Fact]
     public void AimedShotsKillEnemiesForCoinsTheTaskAndTheScore()
     {
         SceneGame game = Play();
