@@ -56,6 +56,8 @@ public static partial class Scenes
         game.Text_SpellID = Child<Text>(game.UI_GameParams, "Text_SpellID");
         game.Button_Attack = Child<ButtonAttack>(canvas, "Button_Attack");
         game.Button_Attack.gameObject.AddComponent<Image>();
+        game.Panel_PlayerStats = Child(canvas, "Panel_PlayerStats");
+        player.Panel_PlayerMana = ManaBar(game.Panel_PlayerStats);
         game.Panel_Coins = Faded<PanelCoins>(canvas, "Panel_Coins");
         game.Panel_Coins.transform.localPosition = new Vector3(5f, 12f, 0f);
         game.Panel_Chests = Faded<PanelChestsButton>(canvas, "Panel_Chests");
@@ -113,6 +115,22 @@ public static partial class Scenes
         finish.prefabPanelNewItemsInGame = BlankPanel("PanelNewItemsInGame");
         finish.prefabPanelNotEnoughCoinsInGame = BlankPanel("PanelNotEnoughCoinsInGame");
         return finish;
+    }
+
+    /// <summary>The player's mana bar: its level and dividers (not drawn), the shield marker's two icons, and the
+    /// mana boost's icon, off until a boost raises the fill rate.</summary>
+    static PanelPlayerMana ManaBar(GameObject parent)
+    {
+        PanelPlayerMana mana = Child<PanelPlayerMana>(parent, "Panel_PlayerMana");
+        mana.totalWidth = 400f;
+        mana.Container_Lines = Child<RectTransform>(mana.gameObject, "Container_Lines");
+        mana.arrayLines = new List<RectTransform> { Child<RectTransform>(mana.Container_Lines.gameObject, "Line") };
+        mana.Container_Shield = Child<RectTransform>(mana.gameObject, "Container_Shield");
+        mana.Icon_Shield_Passive = Icon(mana.Container_Shield.gameObject, "Icon_Shield_Passive", "shield_passive");
+        mana.Icon_Shield_Active = Icon(mana.Container_Shield.gameObject, "Icon_Shield_Active", "shield_active");
+        mana.GO_Icon_Mana_Boost = Child(mana.gameObject, "GO_Icon_Mana_Boost", false);
+        mana.IMG_Icon_Mana_Boost = Child<Image>(mana.GO_Icon_Mana_Boost, "IMG_Icon_Mana_Boost");
+        return mana;
     }
 
     /// <summary>A pop-up without its art: a placeholder image and the button that closes it.</summary>

@@ -3,9 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// The player's character, the sibling of ItemEnemyNew. It walks in from the left (ScrollBy),
-/// then stands, aims at the touch point and shoots its spell while the touch is held. Enemy
-/// bullets take its health unless its shield is on; at zero it dies and reports "GameOver" to
-/// SceneGame. SceneGame drives it through EnterFrame.
+/// then stands, aims at the touch point and shoots its spell while the touch is held and its mana
+/// pays the spell. Enemy bullets take its health unless its shield is on or its mana pays the
+/// wand's shield; at zero it dies and reports "GameOver" to SceneGame. SceneGame drives it (and
+/// its mana bar) through EnterFrame.
 /// </summary>
 public class ItemPlayer : Character
 {
@@ -23,11 +24,14 @@ public class ItemPlayer : Character
 
 	public Transform Content;
 
+	public PanelPlayerMana Panel_PlayerMana;
+
 	public float healthMax;
 	public float healthValue;
 
 	private DataHeroLiveStats _dataHeroStats;
 	private DataSpellLiveStats _dataSpellStats;
+	private DataWandLiveStats _dataWandStats;
 
 	private float _scrollTargetX;
 	private Vector3 _readyPosition;
@@ -46,6 +50,15 @@ public class ItemPlayer : Character
 
 		this.LoadChar(charID);
 		this.LoadSpell(spellID);
+
+		// Mana regen from the wand's stats at its level, extra levels included; its shield cost as is.
+		DataWand dataWand = ManagerGame.Instance.GetWandByID(wandID);
+		this._dataWandStats = DataWandLiveStats.Create(ManagerGame.Instance.GetWandStats(dataWand.StatsType));
+		this._dataWandStats.MultiplyPower(ManagerGame.Instance.CharMult(dataWand.Level + dataWand.LevelAdditional));
+
+		// The dividers follow the maximum, so the bar is filled before its single Activate.
+		this.FillMana();
+		this.Panel_PlayerMana.Activate();
 	}
 
 	public override void Activate(Vector3 p)
@@ -59,6 +72,7 @@ public class ItemPlayer : Character
 		this.transform.position = p;
 
 		this.healthValue = this.healthMax;
+		this.FillMana();
 		this._shootTimeValue = 0;
 
 		this.SetDirection(1);
@@ -85,6 +99,8 @@ public class ItemPlayer : Character
 
 	public void EnterFrame()
 	{
+		this.Panel_PlayerMana.EnterFrame();
+
 		if (this._shootTimeValue > 0)
 		{
 			this._shootTimeValue -= Time.deltaTime;
@@ -145,6 +161,9 @@ public class ItemPlayer : Character
 
 		if (this._shootTimeValue > 0)
 			return;
+		// Each shot costs the spell's mana (none in the tutorial); short of it the touch waits.
+		if (!this.tutorialMode && !this.Panel_PlayerMana.SubtractMana(this._dataSpellStats.manaCost))
+			return;
 		this._shootTimeValue = ManagerGame.Instance.GameStats.charShootInterval;
 
 		ManagerSounds.PlayEffect2("spell_" + this._itemSpell.spellID + "_shoot");
@@ -178,6 +197,13 @@ public class ItemPlayer : Character
 		// The shield (the SHIELD boost) stops the bullet before it takes any health.
 		if (this.tutorialMode || this.Item_Shield.IsOn)
 			return;
+
+		// The wand's shield takes the bullet while the mana covers its cost.
+		if (this.Panel_PlayerMana.SubtractMana(this._dataWandStats.shieldCost))
+		{
+			this.Panel_PlayerMana.AnimateShield();
+			return;
+		}
 
 		this.healthValue -= itemBullet.Power;
 		if (0 < this.healthValue)
@@ -224,12 +250,22 @@ public class ItemPlayer : Character
 	}
 
 	/// <summary>
-	/// Full health again (level up, start after the tutorial).
+	/// Full health and mana again (level up, start after the tutorial).
 	/// </summary>
 	public void Refresh()
 	{
 		this.healthValue = this.healthMax;
+		this.FillMana();
 		this._itemWand.Show();
+	}
+
+	/// <summary>
+	/// The bar full at the hero's mana, refilling at the wand's regen, its shield marker at the wand's cost.
+	/// </summary>
+	private void FillMana()
+	{
+		this.Panel_PlayerMana.FillMana(this._dataHeroStats.mana, this._dataWandStats.manaRegen);
+		this.Panel_PlayerMana.SetShieldValue(this._dataWandStats.shieldCost);
 	}
 
 	public void SetDirection(int direction)

@@ -143,6 +143,7 @@ public class BoostTests
 
         ItemSpell enemySpell = game._arrayItemEnemy[0]._itemSpell;
         Vector3 at = player.Point_Center.position + new Vector3(0.3f, 0f, 0f);
+        player.Panel_PlayerMana.manaValue = 0f;
         enemySpell.Shoot(180f, at, 10f);
         EngineHost.Step();
         Assert.Equal(player.healthMax - 10f, player.healthValue);

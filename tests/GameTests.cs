@@ -9,12 +9,13 @@ using Xunit;
 public class GameTests
 {
     /// <summary>A new player taps Play on the menu; the game scene loads and the player walks in.</summary>
-    internal static SceneGame Play(bool tutorialDone = true, string location = "School", int level = 0)
+    internal static SceneGame Play(bool tutorialDone = true, string location = "School", int level = 0, Wands wand = Wands.harry)
     {
         GameRun.NewPlayer();
         GameRun.Launch();
         Random.InitState(4);
         PlayerPrefs.SetInt("TutorialDone", tutorialDone ? 1 : 0);
+        ManagerGame.Instance.Player.WandID = wand;
         ManagerGame.Instance.SetCurrentLocation(location);
         if (level > 0) ManagerGame.Instance.CurrentLevel.SetNewLevel(level);
         EngineHost.Run(0.5f);
@@ -118,6 +119,51 @@ public class GameTests
         Assert.Equal(1, PlayerPrefs.GetInt("BestScore"));
         int kills = enemy.dataChar.CharID == ManagerGame.Instance.CurrentLocation.DataLiveTask.EnemyID ? 1 : 0;
         Assert.Contains(kills + " / 10", GameRun.Screen("Panel_Task"));
+    }
+
+    [Fact]
+    public void HeldShotsRunTheManaLowThenFollowTheWandsRefillWhichABetterWandRaises()
+    {
+        int ShotsOnceLow(Wands wand)
+        {
+            PanelPlayerMana mana = Play(wand: wand).itemPlayer.Panel_PlayerMana;
+            EngineHost.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(0f, 20f, 0f)));
+            Do("down Button_Attack");
+            EngineHost.Run(8f);
+            Assert.True(mana.manaValue < 8f);
+            int shots = 0;
+            for (int i = 0; i < 300; i++)
+            {
+                float before = mana.manaValue;
+                EngineHost.Step();
+                if (mana.manaValue < before) shots++;
+            }
+            return shots;
+        }
+        // A shot of the first spell costs 8; in 5 s the first wand refills 50 mana, a level-6 wand 90.
+        Assert.InRange(ShotsOnceLow(Wands.harry), 6, 7);
+        Assert.InRange(ShotsOnceLow(Wands.luna), 11, 12);
+    }
+
+    [Fact]
+    public void AnEnemyBulletCostsTheWandsShieldInManaWhileItIsCoveredElseHealth()
+    {
+        SceneGame game = Play();
+        ItemPlayer player = game.itemPlayer;
+        ItemSpell enemySpell = game._arrayItemEnemy[0]._itemSpell;
+        Vector3 at = player.Point_Center.position + new Vector3(0.3f, 0f, 0f);
+        Assert.Contains("Icon_Shield_Active: [shield_active]", GameRun.Screen("Panel_PlayerStats"));
+        enemySpell.Shoot(180f, at, 10f);
+        EngineHost.Step();
+        // The first wand's shield costs 40 of the full 100.
+        Assert.Equal(60f, player.Panel_PlayerMana.manaValue);
+        Assert.Equal(player.healthMax, player.healthValue);
+
+        player.Panel_PlayerMana.manaValue = 39f;
+        enemySpell.Shoot(180f, at, 10f);
+        EngineHost.Step();
+        Assert.Equal(player.healthMax - 10f, player.healthValue);
+        Assert.Contains("Icon_Shield_Passive: [shield_passive]", GameRun.Screen("Panel_PlayerStats"));
     }
 
     [Fact]
