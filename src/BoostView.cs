@@ -136,7 +136,7 @@ public class BoostView : MonoBehaviour
 		this.GO_Consumable.SetActive(!this._boost.IsPermanent);
 	}
 
-	private void UpdateFreePaidControls()
+	public void UpdateFreePaidControls()
 	{
 		this.GO_Free.SetActive(this._boost.HasFreeBoost);
 		this.GO_Paid.SetActive(!this._boost.HasFreeBoost);

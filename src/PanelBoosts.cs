@@ -55,6 +55,7 @@ public class PanelBoosts : MonoBehaviour
 			for (int i = 0; i < arrayBoostViews.Length; i++)
 			{
 				arrayBoostViews[i].UpdateTimerAndDots();
+				arrayBoostViews[i].UpdateFreePaidControls();
 			}
 		}
 	}

@@ -194,6 +194,21 @@ public class BoostTests
     }
 
     [Fact]
+    public void AFreeMinuteTakenInThePausePanelLeavesTheBarsTileAtItsPrice()
+    {
+        GameTests.Play();
+        GameTests.Do("click Button_Pause");
+        GameTests.Do("wait 0.5");
+        GameTests.Do("click BoostView_X2#0"); // the panel's tile (the bar's is #1)
+        Assert.False(X2.HasFreeBoost);
+        GameTests.Do("click Button_Continue");
+        EngineHost.Run(0.5f);
+        string bar = GameRun.Screen("Panel_Boosts");
+        Assert.Contains("BoostView_X2/GO_Consumable/GO_Paid/Text_Price: \"150\"", bar);
+        Assert.DoesNotContain("BoostView_X2/GO_Consumable/GO_Free", bar);
+    }
+
+    [Fact]
     public void APermanentBoostBoughtInTheStoreStaysActiveForGoodAndAnUnpaidOneIsNot()
     {
         ToBoosts(() => ManagerGame.Instance.Player.dataBoostX2.AddSeconds(570f));
