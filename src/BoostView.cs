@@ -64,7 +64,7 @@ public class BoostView : MonoBehaviour
 	{
 		// Refreshes the timer when the tile reappears, since time may have passed while it was
 		// hidden.
-		if (this._boost != null && this._boost.State == BoostState.ACTIVE && !this._boost.IsPermanent)
+		if (this._boost != null && !this._boost.IsPermanent)
 		{
 			this.UpdateTimerAndDots();
 		}

@@ -209,6 +209,22 @@ public class BoostTests
     }
 
     [Fact]
+    public void TheFinishBoostsPanelShowsZeroForABoostThatRanOutInPlay()
+    {
+        GameTests.Play();
+        X2.AddSeconds(2f);
+        GameTests.Do("click Button_Pause");
+        GameTests.Do("wait 0.5");
+        GameTests.Do("click Button_Continue");
+        EngineHost.Run(3f);
+        GameTests.Do("tap SceneGame.Trigger_ButtonClick_GameOver");
+        EngineHost.Run(1f);
+        GameTests.Do("tap SceneFinish.Trigger_ButtonClick_Boost");
+        EngineHost.Run(1f);
+        Assert.Contains("BoostView_X2/GO_Consumable/Text_Time: \"0:00\"", GameRun.Screen("PanelBoostsInGame(Clone)"));
+    }
+
+    [Fact]
     public void APermanentBoostBoughtInTheStoreStaysActiveForGoodAndAnUnpaidOneIsNot()
     {
         ToBoosts(() => ManagerGame.Instance.Player.dataBoostX2.AddSeconds(570f));
