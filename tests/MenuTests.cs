@@ -63,6 +63,26 @@ public class MenuTests
     }
 
     [Fact]
+    public void EachSchoolOfTheQuizStartsWithItsOwnHeroPlayable()
+    {
+        var heroes = new System.Collections.Generic.HashSet<Chars>();
+        for (int i = 0; i < 4; ++i)
+        {
+            GameRun.NewPlayer();
+            GameRun.Launch();
+            Do("wait 4");
+            Do("click School(Clone)#" + i);
+            Do("wait 3");
+            Chars hero = ManagerGame.Instance.GetSchoolByID((Schools)(i + 1)).DefaultCharID;
+            Assert.Equal(hero, ManagerGame.Instance.Player.CharID);
+            Assert.Contains("<ItemChar_" + hero + ">", GameRun.Screen("panelChars"));
+            Assert.Contains("\"PLAY\"", GameRun.Screen("GO_BuyButtons"));
+            heroes.Add(hero);
+        }
+        Assert.Equal(4, heroes.Count);
+    }
+
+    [Fact]
     public void TabsSwapTheScreenBehindTheDoors()
     {
         ToHeroes();
@@ -88,19 +108,19 @@ public class MenuTests
     [Fact]
     public void HeroCardsSelectByTheirStateAndAnOpenedHeroIsEquipped()
     {
-        ToHeroes(2, () => Shop.GetCharById(Chars.hermione).Open());
+        ToHeroes(8, () => Shop.GetCharById(Chars.hermione).Open());
         Assert.Equal(ManagerGame.Instance.arrayCharsShop.Count, EngineHost.LiveObjects().Count(g => g.name == "ItemChar(Clone)"));
-        Do("click ItemChar(Clone)#2");
+        Do("click ItemChar(Clone)#4");
         Do("wait 0.5");
-        Assert.Contains("<ItemChar_ron>", GameRun.Screen("panelChars"));
-        Assert.Contains("\"UNLOCK NOW " + Shop.GetCharById(Chars.ron).PriceInCrystals + "\"", GameRun.Screen("GO_BuyButtons"));
-        Assert.Contains("TX_Selected: \"LOCKED\"", GameRun.Screen("ItemChar(Clone)#2"));
-        Assert.Equal("pager_dot_selected", EngineHost.LiveObjects().Where(g => g.name == "Dot(Clone)" && g.activeInHierarchy).ElementAt(2).GetComponent<Image>().sprite.name);
+        Assert.Contains("<ItemChar_harryquidditch>", GameRun.Screen("panelChars"));
+        Assert.Contains("\"UNLOCK NOW " + Shop.GetCharById(Chars.harryquidditch).PriceInCrystals + "\"", GameRun.Screen("GO_BuyButtons"));
+        Assert.Contains("TX_Selected: \"LOCKED\"", GameRun.Screen("ItemChar(Clone)#4"));
+        Assert.Equal("pager_dot_selected", EngineHost.LiveObjects().Where(g => g.name == "Dot(Clone)" && g.activeInHierarchy).ElementAt(4).GetComponent<Image>().sprite.name);
 
-        Do("click ItemChar(Clone)#3");
+        Do("click ItemChar(Clone)#6");
         Do("wait 0.5");
-        Assert.Contains("<ItemChar_ron>", GameRun.Screen("panelChars"));
-        Assert.DoesNotContain("GO_Selected", GameRun.Screen("ItemChar(Clone)#3"));
+        Assert.Contains("<ItemChar_harryquidditch>", GameRun.Screen("panelChars"));
+        Assert.DoesNotContain("GO_Selected", GameRun.Screen("ItemChar(Clone)#6"));
 
         Do("click ItemChar(Clone)#1");
         Do("wait 0.5");
@@ -161,8 +181,8 @@ public class MenuTests
     [Fact]
     public void ShortOfMoneyShowsTheAlertsOrTheExchangeThatTurnsCrystalsIntoTheMissingCoins()
     {
-        DataPlayer player = ToHeroes(3);
-        Do("click ItemChar(Clone)#2");
+        DataPlayer player = ToHeroes(8);
+        Do("click ItemChar(Clone)#4");
         Do("wait 0.5");
         Do("click GO_BuyWithCrystalsOnly");
         Assert.Contains("\"NOT ENOUGH CRYSTALS!\"", GameRun.Screen("GO_NotEnoughCurrency"));
@@ -219,16 +239,16 @@ public class MenuTests
     [Fact]
     public void UpgradeButtonHidesAtTheTopLevelAndForAClosedHero()
     {
-        ToHeroes(2, () => Shop.GetCharById(Chars.hermione).Open());
+        ToHeroes(2);
         DataChar harry = Shop.Character;
         while (harry.Level + harry.LevelAdditional < ManagerGame.Instance._arrayLevels.Count) harry.Upgrade();
-        Do("click ItemChar(Clone)#1");
+        Do("click ItemChar(Clone)#2");
         Do("wait 0.5");
         Assert.True(Active("Button_Upgrade"));
         Do("click ItemChar(Clone)#0");
         Do("wait 0.5");
         Assert.False(Active("Button_Upgrade"));
-        Do("click ItemChar(Clone)#2");
+        Do("click ItemChar(Clone)#1");
         Do("wait 0.5");
         Assert.False(Active("Button_Upgrade"));
     }
