@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Locations screen: one card per location of the data. Selecting a card plays its location
 /// sound; an opened location becomes the current one (the one the game plays), a closed one can be
-/// bought with coins or crystals, which also makes it current.
+/// bought with crystals, or with coins once the player's level reaches it, which also makes it current.
 /// </summary>
 public class PanelLocations : SceneBase
 {
@@ -111,13 +111,14 @@ public class PanelLocations : SceneBase
 
 		bool closed = location.ProductState == ProductStates.Closed;
 
-		GO_BuyWithCoins.SetActive(closed);
+		// A location above the player's level shows only the crystal unlock.
+		GO_BuyWithCoins.SetActive(closed && location.Level <= ManagerGame.Instance.Player.Level);
 
 		GO_BuyWithCrystals.SetActive(closed);
 
 		if (closed)
 		{
-			GO_BuyWithCoins.GetComponentInChildren<Text>().text = location.PriceInCoins.ToString();
+			GO_BuyWithCoins.GetComponentInChildren<Text>(true).text = location.PriceInCoins.ToString();
 
 			GO_BuyWithCrystals.GetComponentInChildren<Text>().text = location.PriceInCrystals.ToString();
 		}

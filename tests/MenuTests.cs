@@ -256,7 +256,7 @@ public class MenuTests
     [Fact]
     public void LocationsTabListsTheLocationsAndABoughtOneBecomesCurrent()
     {
-        DataPlayer player = ToHeroes();
+        DataPlayer player = ToHeroes(3);
         Do("click Tab_LOCATIONS");
         Do("wait 1");
         Assert.Equal(ManagerGame.Instance.arrayLocations.Count, EngineHost.LiveObjects().Count(g => g.name == "ItemLocation(Clone)" && g.activeInHierarchy));
@@ -274,5 +274,18 @@ public class MenuTests
         Assert.Equal("School", Shop.Location.LocationID);
         Do("click ItemLocation(Clone)#1");
         Assert.Equal("Station", Shop.Location.LocationID);
+    }
+
+    [Fact]
+    public void AClosedLocationAboveThePlayersLevelOffersOnlyItsCrystalUnlock()
+    {
+        ToHeroes(5);
+        Do("click Tab_LOCATIONS");
+        Do("wait 1");
+        Do("click ItemLocation(Clone)#3");
+        Do("wait 0.5");
+        Assert.Contains("Text_LocationName: \"Jungle\"", GameRun.Screen("panelLocations"));
+        Assert.False(Active("GO_BuyWithCoins"));
+        Assert.Contains("GO_BuyWithCrystals/Text: \"14\"", GameRun.Screen("panelLocations"));
     }
 }
