@@ -144,6 +144,7 @@ public static partial class Scenes
         panel.Content = Child(panel.gameObject, "Content");
         panel.Text_Message = Child<Text>(panel.Content, "Text_Message");
         ButtonTo(panel.Content, "Button_Send", panel.Trigger_ButtonClick_Send, "SEND");
+        ButtonTo(panel.gameObject, "Button_Close", () => panel.gameObject.SetActive(false), "CLOSE");
         foreach ((string field, string text) in new[] { ("Text_Thanks", "THANK YOU!"), ("Text_Sending", "SENDING..."), ("Text_Error", "COULD NOT SEND. TRY AGAIN LATER") })
         {
             Text label = Child<Text>(panel.gameObject, field, false);

@@ -45,6 +45,9 @@ public class ExtrasTests
     {
         StudioServer.Start();
         ToHeroes();
+        Do("click GO_SuggestIdea");
+        Do("click Button_Close");
+        Assert.False(Active("panelSuggestIdea"));
         SendIdea("More dragons");
         Assert.Contains("Text_Thanks: \"THANK YOU!\"", GameRun.Screen("panelSuggestIdea"));
         Assert.Contains(StudioServer.Feedback, f => f.EndsWith("More+dragons"));
