@@ -540,8 +540,7 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 	{
 		PlayerPrefs.SetInt("FirstGiftTaken", 1);
 		// re-store the current timestamp
-		float timestampCurrent = Common.TimeCurrent();
-		PlayerPrefs.SetInt("LastGiftTimeStemp", (int) timestampCurrent);
+		PlayerPrefs.SetInt("LastGiftTimeStemp", Common.TimeCurrent());
 
 		indexTime ++;
 		PlayerPrefs.SetInt("IndexTime", indexTime);
@@ -559,7 +558,7 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 		winChestID = ManagerGame.Instance.GetRandomChestForAd();
 		PlayerPrefs.SetString("WinChestID", winChestID.ToString());
 
-		timestampCurrent = times[indexTime];
+		float timestampCurrent = times[indexTime];
 		SetGiftTime(timestampCurrent);
 		SetGiftType(GIFT_TYPE.VIDEO);
 
@@ -573,8 +572,7 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 	{
 		PlayerPrefs.SetInt("FirstGiftTaken", 1);
 		// re-store the current timestamp
-		float timestampCurrent = Common.TimeCurrent();
-		PlayerPrefs.SetInt("LastGiftTimeStemp", (int) timestampCurrent);
+		PlayerPrefs.SetInt("LastGiftTimeStemp", Common.TimeCurrent());
 		// The first gift starts the daily checks of UpdateTimer.
 		PlayerPrefs.SetInt("LastGiftCheckTimeStemp", (int) System.DateTime.Now.Subtract(new System.DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds);
 
@@ -583,7 +581,7 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 		PlayerPrefs.SetString("WinChestID", winChestID.ToString());
 
 		// This needs times to hold at least one entry.
-		timestampCurrent = times[indexTime];
+		float timestampCurrent = times[indexTime];
 		SetGiftTime(timestampCurrent);
 		SetGiftType(GIFT_TYPE.VIDEO);
 

@@ -80,8 +80,8 @@ public class AdsTests
         Assert.Equal(shown, ManagerGame.Instance.Player.GetLastChest().ChestID);
         Assert.Equal(1f, AudioListener.volume);
         Assert.Equal(1, PlayerPrefs.GetInt("IndexTime"));
-        // The next interval counts down (the gift stamp is kept as a float, so up to a minute off).
-        Assert.InRange(ManagerAds.Instance._timeValue, ManagerGame.Instance.arrayAdTimes[1] - 66, ManagerGame.Instance.arrayAdTimes[1]);
+        // The next interval counts down from its full length.
+        Assert.InRange(ManagerAds.Instance._timeValue, ManagerGame.Instance.arrayAdTimes[1] - 3, ManagerGame.Instance.arrayAdTimes[1]);
     }
 
     [Fact]
