@@ -36,6 +36,30 @@ public class Character : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Puts the character's prefab under content, scaled up and with its Point_Bottom on the
+    /// content origin, and takes its wand, lit.
+    /// </summary>
+    protected GameObject LoadItemChar(Chars charID, Transform content)
+    {
+        GameObject _prefab = UnityEngine.Resources.Load<GameObject>("Chars/Game/Prefabs/ItemChar_" + charID);
+        GameObject _instance = GameObject.Instantiate<GameObject>(_prefab, content);
+        _itemChar = _instance.GetComponent<ItemChar>();
+        _itemChar.Init();
+
+        float _scale = _instance.transform.localScale.x;
+        Transform _point_bottom = _instance.transform.Find("Point_Bottom");
+        Point_Center = _instance.transform.Find("Point_Center");
+
+        _instance.transform.localScale = _instance.transform.localScale * 1.22f;
+        // Offsets the prefab so its Point_Bottom sits on the Content origin.
+        _instance.transform.localPosition = new Vector3(_point_bottom.localPosition.x * -1 * _scale, _point_bottom.localPosition.y * -1 * _scale, 0);
+
+        _itemWand = _itemChar.Wand;
+        _itemWand.SetState(WandState.LIGHT);
+        return _instance;
+    }
+
     public virtual void SetCharacterAnimState(CharAnimationState newState)
     {
         // Repeated calls with the same state are ignored so triggers are not queued twice.

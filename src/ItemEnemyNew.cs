@@ -440,25 +440,11 @@ public class ItemEnemyNew : Character
 		this._dataEnemyStats.MultiplyPower( ManagerGame.Instance.CurrentLevel.CurrentDataLevel.EnemyMultiplier);
 
 		// ItemChar
-		GameObject _prefab = UnityEngine.Resources.Load<GameObject>( "Chars/Game/Prefabs/ItemChar_" + charID);
-		GameObject _instance = GameObject.Instantiate<GameObject>( _prefab, this.Content);
-		this._itemChar = _instance.GetComponent<ItemChar>();
-		this._itemChar.Init();
-
-		float _scale = _instance.transform.localScale.x;
-        Transform _point_bottom = _instance.transform.Find("Point_Bottom");
-		this.Point_Center = _instance.transform.Find( "Point_Center");
-
-		_instance.transform.localScale = _instance.transform.localScale * 1.22f;
-		// Offsets the prefab so its Point_Bottom sits on the Content origin.
-		_instance.transform.localPosition = new Vector3( _point_bottom.localPosition.x * -1 * _scale, _point_bottom.localPosition.y * -1 * _scale, 0);
+		GameObject _instance = this.LoadItemChar( charID, this.Content);
 
 		this._itemChar.Blow_System.Init();
 
 		this.Head = _instance.transform.Find( "body").Find( "head");
-
-		this._itemWand = this._itemChar.Wand;
-		this._itemWand.SetState( WandState.LIGHT);
 	}
 
 	public void RefreshStats()

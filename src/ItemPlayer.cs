@@ -49,12 +49,8 @@ public class ItemPlayer : Character
 		this.bulletCollisionLayer = BulletCollisionLayer.Player;
 
 		this.LoadChar(charID);
+		this.LoadWand(wandID);
 		this.LoadSpell(spellID);
-
-		// Mana regen from the wand's stats at its level, extra levels included; its shield cost as is.
-		DataWand dataWand = ManagerGame.Instance.GetWandByID(wandID);
-		this._dataWandStats = DataWandLiveStats.Create(ManagerGame.Instance.GetWandStats(dataWand.StatsType));
-		this._dataWandStats.MultiplyPower(ManagerGame.Instance.CharMult(dataWand.Level + dataWand.LevelAdditional));
 
 		// The dividers follow the maximum, so the bar is filled before its single Activate.
 		this.FillMana();
@@ -295,21 +291,15 @@ public class ItemPlayer : Character
 		this.healthMax = this._dataHeroStats.health;
 		this.healthValue = this.healthMax;
 
-		GameObject prefab = UnityEngine.Resources.Load<GameObject>("Chars/Game/Prefabs/ItemChar_" + charID);
-		GameObject instance = GameObject.Instantiate<GameObject>(prefab, this.Content);
-		this._itemChar = instance.GetComponent<ItemChar>();
-		this._itemChar.Init();
+		this.LoadItemChar(charID, this.Content);
+	}
 
-		float scale = instance.transform.localScale.x;
-		Transform pointBottom = instance.transform.Find("Point_Bottom");
-		this.Point_Center = instance.transform.Find("Point_Center");
-
-		instance.transform.localScale = instance.transform.localScale * 1.22f;
-		// Offsets the prefab so its Point_Bottom sits on the Content origin.
-		instance.transform.localPosition = new Vector3(pointBottom.localPosition.x * -1 * scale, pointBottom.localPosition.y * -1 * scale, 0);
-
-		this._itemWand = this._itemChar.Wand;
-		this._itemWand.SetState(WandState.LIGHT);
+	public void LoadWand(Wands wandID)
+	{
+		// Mana regen from the wand's stats at its level, extra levels included; its shield cost as is.
+		DataWand dataWand = ManagerGame.Instance.GetWandByID(wandID);
+		this._dataWandStats = DataWandLiveStats.Create(ManagerGame.Instance.GetWandStats(dataWand.StatsType));
+		this._dataWandStats.MultiplyPower(ManagerGame.Instance.CharMult(dataWand.Level + dataWand.LevelAdditional));
 	}
 
 	public void LoadSpell(Spells spellID)

@@ -30,7 +30,7 @@ namespace UnityEngine
                 if (!first) sb.Append(',');
                 first = false;
                 NewLine(sb, pretty, depth + 1);
-                WriteString(sb, f.Name);
+                SimpleJSON.JSONNode.Quote(sb, f.Name);
                 sb.Append(pretty ? ": " : ":");
                 WriteValue(sb, f.GetValue(obj), f.FieldType, pretty, depth + 1);
             }
@@ -40,7 +40,7 @@ namespace UnityEngine
 
         static void WriteValue(StringBuilder sb, object v, Type t, bool pretty, int depth)
         {
-            if (t == typeof(string)) { WriteString(sb, (string)v ?? ""); return; }
+            if (t == typeof(string)) { SimpleJSON.JSONNode.Quote(sb, (string)v ?? ""); return; }
             if (t == typeof(bool)) { sb.Append((bool)v ? "true" : "false"); return; }
             if (t.IsEnum) { sb.Append(Convert.ToInt64(v).ToString(CultureInfo.InvariantCulture)); return; }
             if (t == typeof(float)) { sb.Append(((float)v).ToString("R", CultureInfo.InvariantCulture)); return; }
@@ -66,24 +66,6 @@ namespace UnityEngine
                 return;
             }
             WriteObject(sb, v ?? Serialization.New(t), pretty, depth);
-        }
-
-        static void WriteString(StringBuilder sb, string s)
-        {
-            sb.Append('"');
-            foreach (char c in s)
-            {
-                switch (c)
-                {
-                    case '"': sb.Append("\\\""); break;
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\t': sb.Append("\\t"); break;
-                    default: if (c < 0x20) sb.Append("\\u").Append(((int)c).ToString("x4")); else sb.Append(c); break;
-                }
-            }
-            sb.Append('"');
         }
 
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
