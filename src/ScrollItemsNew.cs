@@ -135,6 +135,9 @@ public class ScrollItemsNew : MonoBehaviour
 			    _isDragging = true;
 			    _isSnapping = false;
 			    _isSnapped = false;
+			    // A new touch starts the speed history afresh, so a release below the threshold
+			    // snaps even when the view stands still or the speed has not yet fallen.
+			    _prevScrollMagnitute = _minMagnitudeToActivateSnapping;
 			    StopAllCoroutines();
 			    if(OnDragStarted != null)
 					OnDragStarted();
@@ -158,7 +161,7 @@ public class ScrollItemsNew : MonoBehaviour
 		    if (!_isSnapped && (magnitute < _prevScrollMagnitute) && (magnitute < _minMagnitudeToActivateSnapping)) {
 			    SnapToNearestItem();
 		    }
-		    else if(OnItemSnapped != null)
+		    else if(_isSnapped && OnItemSnapped != null)
 				OnItemSnapped();
 		    
 		    _prevScrollMagnitute = magnitute;

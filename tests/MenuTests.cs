@@ -254,6 +254,26 @@ public class MenuTests
     }
 
     [Fact]
+    public void ADragHeldStillBeforeTheFingerLiftsSnapsTheCardsBackOntoAnItem()
+    {
+        ToHeroes();
+        RectTransform content = Object.FindObjectsOfType<ScrollItemsNew>().First(s => s.gameObject.activeInHierarchy).TR_Content;
+        float rest = content.anchoredPosition.x;
+        int snaps = 0;
+        ScrollItemsNew.OnItemSnapped = () => snaps++;
+        Do("wait 0.5");
+        Assert.Equal(0, snaps);
+        Do("down UI_ScrollItems");
+        Do("wait 0.1");
+        content.anchoredPosition += new Vector2(100, 0);
+        Do("wait 0.5");
+        Do("up UI_ScrollItems");
+        Do("wait 1");
+        Assert.Equal(rest, content.anchoredPosition.x, 1);
+        Assert.True(snaps > 0);
+    }
+
+    [Fact]
     public void LocationsTabListsTheLocationsAndABoughtOneBecomesCurrent()
     {
         DataPlayer player = ToHeroes(3);
