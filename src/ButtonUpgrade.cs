@@ -54,6 +54,7 @@ public class ButtonUpgrade : MonoBehaviour {
         // not available yet
         else if (buttonState == 0)
         {
+            gameObject.SetActive(true);
             // make not interactable
             CG_Content.interactable = false;
             CG_Content.blocksRaycasts = false;
@@ -62,6 +63,7 @@ public class ButtonUpgrade : MonoBehaviour {
         // available to buy
         else if (buttonState == 1)
         {
+            gameObject.SetActive(true);
             // make interactable
             CG_Content.interactable = true;
             CG_Content.blocksRaycasts = true;

@@ -46,8 +46,8 @@ public class PanelCharStats : MonoBehaviour
 		int dataLevel = _dataChar.Level + _dataChar.LevelAdditional;
 		float charMult = ManagerGame.Instance.CharMult(dataLevel);
 		
-		// The multiplier for the new level is applied to stats that were already scaled, so the
-		// effect compounds with each upgrade, unlike the single multiply done in SetData.
+		// MultiplyPower scales the base stats, so the new level's multiplier replaces the old one,
+		// as in SetData.
 		_dataHeroStatsWithExtra.MultiplyPower(charMult);
 		Panel_LevelUp.AnimateLevelUp();
 		UpdateData();

@@ -172,6 +172,7 @@ public class PanelChars : SceneBase
 	{
 		if (Shop.SelectedChar.ProductState == ProductStates.Opened)
 		{
+			GO_Wand.SetActive(true);
 			GO_Spell.SetActive(true);
 			
 			CanvasGroup_Button_Wands.alpha = CanvasGroup_Button_Spells.alpha = 1.0f;

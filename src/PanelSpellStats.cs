@@ -56,8 +56,8 @@ public class PanelSpellStats : MonoBehaviour
 
         _dataSpell.Upgrade();
 
-        // Only the extra set is scaled again, and that scaling multiplies the already scaled
-        // values.
+        // Only the extra set is scaled again; MultiplyPower scales the base stats, so the new
+        // level's multiplier replaces the old one.
         int levelWithExtra = _dataSpell.Level + _dataSpell.LevelAdditional;
         float damageMuliplierWithExtra = ManagerGame.Instance.CharMult(levelWithExtra);
         _dataSpellStatsWithExtra.MultiplyPower(damageMuliplierWithExtra);

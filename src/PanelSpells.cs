@@ -277,12 +277,11 @@ public class PanelSpells : SceneBase
 
     void SetSpellName()
     {
-        // A name is split on spaces into two labels. With one word, the right label keeps its old
-        // text; words after the second are dropped.
+        // A name is split on spaces into two labels. With one word, the right label is cleared;
+        // words after the second are dropped.
         string[] nameParts = Scroll_Items.SelectedItem.Product.Name.Split(' ');
         Text_SpellName_LeftPart.text = nameParts[0];
-        if (nameParts.Length == 2)
-            Text_SpellName_RightPart.text = nameParts[1];
+        Text_SpellName_RightPart.text = nameParts.Length > 1 ? nameParts[1] : "";
     }
 
     #region Triggers

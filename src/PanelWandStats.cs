@@ -61,8 +61,7 @@ public class PanelWandStats : MonoBehaviour
 
         int level = _dataWand.Level + _dataWand.LevelAdditional;
         float mult = ManagerGame.Instance.CharMult(level);
-        // Scales the stats already multiplied for the old level, so repeated upgrades compound the
-        // old multipliers with the new one.
+        // MultiplyPower scales the base stats, so the new level's multiplier replaces the old one.
         _dataWandStatsWithExtra.MultiplyPower(mult);
 
         // Runs after the upgrade so the button state and prices are read from the new level.

@@ -18,7 +18,8 @@ public class ScrollItemCharNew : ScrollItemBase, IPointerClickHandler
 		if (dataChar.ProductState == ProductStates.Closed &&
 		    dataChar.CharID == ManagerGame.Instance.RateRewardCharId)
 		{
-			_giftItem = Instantiate(PanelChars1.Instance.prefabGift, transform);
+			if (_giftItem == null)
+				_giftItem = Instantiate(PanelChars1.Instance.prefabGift, transform);
 
 			RectTransform rectTransform = _giftItem.GetComponent<RectTransform>();
 		}

@@ -42,7 +42,9 @@ public class ScrollItemWand : ScrollItem, IPointerClickHandler
 
     private void OnEnable()
     {
-        UpdateUI();
+        // The first enable comes before Start has assigned _wand; Start updates the card then.
+        if (_wand != null)
+            UpdateUI();
     }
 
     private void Init()
