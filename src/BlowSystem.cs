@@ -89,8 +89,8 @@ public class DataFragment
         if(state == 1)
         {
             // Rotation is rest plus toRotation times progress, so toRotation is a delta, and it is
-            // set in world angles, unlike the local position.
-            transform.eulerAngles = new Vector3(0f, 0f, fromRotation + toRotation * value);
+            // set in local angles, like the rest pose and the local position.
+            transform.localEulerAngles = new Vector3(0f, 0f, fromRotation + toRotation * value);
             // Progress 0 gives the rest pose and 1 the target; values from a curve may overshoot.
             transform.localPosition = Vector3.Lerp(fromPoint, toPoint, value);
             transform.localScale = Vector3.one * Mathf.Lerp(fromScale, toScale, value);

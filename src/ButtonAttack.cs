@@ -94,9 +94,20 @@ public class ButtonAttack : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
             _imageInteraction.raycastTarget = buttonEnabled;
         }
 
-        // Reports released before hiding, so no held state lingers; CallBackAttack must be
-        // assigned.
+        // Reports released and drops the held state and its enlarged scale, so no press lingers
+        // into the next one; CallBackAttack must be assigned.
         CallBackAttack(0);
+        _touchDown = false;
+        if (_coroutine != null)
+        {
+            StopCoroutine(_coroutine);
+            _coroutine = null;
+        }
+        if (0f < _scaleAmount)
+        {
+            _scaleAmount = 0f;
+            _tr.localScale = Vector3.one * _scaleFrom;
+        }
 
         gameObject.SetActive(bl);
     }

@@ -5,6 +5,7 @@ using DG.Tweening;
 public class ButtonRevive : MonoBehaviour
 {
 	public GameObject GO_Container;
+	private Sequence _sequence;
 
 	private void Awake()
 	{
@@ -23,10 +24,10 @@ public class ButtonRevive : MonoBehaviour
 		if (GO_Container.transform.localScale.x == 0) {
 			GO_Container.transform.localScale = Vector3.zero;
 
-			Sequence newSequence = DOTween.Sequence ();
+			_sequence = DOTween.Sequence ();
 			// Inserted at 1.2 s so the pop-in lands after the results panel appears, and taps are
 			// enabled only once the bounce ends.
-			newSequence.Insert (1.2f, GO_Container.transform.DOScale (1, 0.4f).SetEase (Ease.OutBounce).OnComplete (() => {
+			_sequence.Insert (1.2f, GO_Container.transform.DOScale (1, 0.4f).SetEase (Ease.OutBounce).OnComplete (() => {
 				this.GetComponent<ButtonScale> ().Enable (true);
 			}));
 		} else {
@@ -39,6 +40,8 @@ public class ButtonRevive : MonoBehaviour
 	public void Hide()
 	{
 		this.GetComponent<ButtonScale> ().Enable (false);
+		// A pop-in still waiting in its delay is dropped, so it cannot show the hidden button.
+		_sequence.Kill ();
 
 		// An already collapsed button is deactivated at once, since a scale tween to zero would
 		// have nothing to animate.

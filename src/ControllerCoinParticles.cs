@@ -59,12 +59,12 @@ public class DataCoinsPack {
 	public bool done;
 
 	/// <summary>
-	/// Returns true only once per pack while coins remain, as soon as fewer than half (integer
-	/// division) are still flying; for 10 coins that is when 4 or fewer remain.
+	/// Returns true only once per pack, as soon as fewer than half (integer division) are still
+	/// flying, or when the pack empties; for 10 coins that is when 4 or fewer remain.
 	/// </summary>
 	public bool CanCallBack() {
-		// An empty pack returns true on every call, so the caller must drop the pack after this.
-		if(arrayCoins.Count == 0) {
+		// An empty pack returns true once, unless the half-way call already did.
+		if(arrayCoins.Count == 0 && !done) {
 			done = true;
 			return true;
 		} else {
@@ -91,10 +91,10 @@ public class ControllerCoinParticles : MonoBehaviour {
 	}
 
 	void Awake() {
-		// The newest instance still overwrites _instance even when an older one exists and this
-		// object is being destroyed.
+		// A second instance destroys itself and leaves _instance on the live one.
 		if(_instance != null && _instance != this) {
 			Destroy(this.gameObject);
+			return;
 		}
 		_instance = this;
 	}

@@ -19,6 +19,7 @@ public class ControllerCombo : MonoBehaviour {
 	void Awake() {
 		if(_instance != null && _instance != this) {
 			Destroy(this.gameObject);
+			return;
 		}
 		_instance = this;
 	}

@@ -150,14 +150,14 @@ public class DataLocation : DataProduct
         {
             possibilityCurrent += arrayCharPossibilities[i].possibility;
 
-            if (randomNumber <= possibilityCurrent)
+            if (randomNumber < possibilityCurrent)
             {
                 return arrayCharPossibilities[i].enemyID;
             }
         }
 
-        // Reached only when the list is empty. An empty list gives a total of 0, and the loop has
-        // nothing to return.
+        // Reached only when the list is empty or every weight is 0. The total is then 0, and no
+        // enemy has a share to return.
         ManagerMessage.Error("DataLocation - No next enemy");
         return Chars.None;
     }

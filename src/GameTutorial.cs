@@ -26,6 +26,7 @@ public class GameTutorial : MonoBehaviour {
 	
 
 	bool _fingerOn = false;
+	Sequence _sequenceTAPHOLD;
 
 	public void Activate() {
 		_fingerOn = false;
@@ -37,17 +38,19 @@ public class GameTutorial : MonoBehaviour {
 	}
 
 	public void ActivateText() {
-		// Kills running tweens first so a second activation does not stack fades on the message.
+		// Kills running tweens and the pulse first so a second activation does not stack fades on
+		// the message.
 		Message_TAPHOLD.DOKill();
+		_sequenceTAPHOLD.Kill();
 		Message_TAPHOLD.alpha = 0;
 		Message_TAPHOLD.gameObject.SetActive(true);
 		Message_TAPHOLD.DOFade(0.8f, 0.1f).OnComplete(() => {
-			// After the first fade-in the message pulses between 0.6 and 0.8 alpha forever; this
-			// looping sequence is not tied to the message, so DOKill on it does not stop it.
-			Sequence sequence = DOTween.Sequence();
-			sequence.Append(Message_TAPHOLD.DOFade(0.6f, 1f));
-			sequence.Append(Message_TAPHOLD.DOFade(0.8f, 1f));
-			sequence.SetLoops(-1);
+			// After the first fade-in the message pulses between 0.6 and 0.8 alpha until the next
+			// activation or the finish kills it.
+			_sequenceTAPHOLD = DOTween.Sequence();
+			_sequenceTAPHOLD.Append(Message_TAPHOLD.DOFade(0.6f, 1f));
+			_sequenceTAPHOLD.Append(Message_TAPHOLD.DOFade(0.8f, 1f));
+			_sequenceTAPHOLD.SetLoops(-1);
 		});
 	}
 
@@ -84,6 +87,7 @@ public class GameTutorial : MonoBehaviour {
 			CG_FingerContent.gameObject.SetActive(false);
 		});
 
+		_sequenceTAPHOLD.Kill();
 		Message_TAPHOLD.DOFade(0, 0.2f).OnComplete(() => {
 			Message_TAPHOLD.gameObject.SetActive(false);
 

@@ -135,10 +135,6 @@ public class ItemBullet : MonoBehaviour {
             Hit(BulletHit.Wall);
             
         } else if (collision.tag == "Body") {
-            // Reparenting happens before the same-layer and dying checks, so a bullet passing its
-            // own side's body stays attached to it.
-            transform.SetParent(collision.gameObject.transform);
-
             // The Character is expected exactly three levels above the body collider; the
             // PlayerArea collider sits two levels below it.
             GameObject collisionObject = collision.gameObject.transform.parent.parent.parent.gameObject;
@@ -147,7 +143,9 @@ public class ItemBullet : MonoBehaviour {
             if (bulletCollisionLayer == len.bulletCollisionLayer) return;
             
             if (len.charState != CharState.DYING && len.charState != CharState.DEAD) {
-
+                // Only a bullet that hits stays on the hit object; one passing its own side or a
+                // dying character flies on unattached.
+                transform.SetParent(collision.gameObject.transform);
 
                 EnableVisual(false);
 
@@ -159,8 +157,6 @@ public class ItemBullet : MonoBehaviour {
                 len.Hit(BulletHit.Body, this, bulletID);
             }
         } else if (collision.tag == "Head") {
-            transform.SetParent(collision.gameObject.transform);
-
             GameObject collisionObject = collision.gameObject.transform.parent.parent.parent.gameObject;
             Character len = collisionObject.GetComponent<Character>();
 
@@ -168,6 +164,7 @@ public class ItemBullet : MonoBehaviour {
 
 
             if (len.charState != CharState.DYING && len.charState != CharState.DEAD) {
+                transform.SetParent(collision.gameObject.transform);
 
                 EnableVisual(false);
 

@@ -53,6 +53,7 @@ public class ItemEnemyNew : Character
 	private DataEnemyLiveStats _dataEnemyStats;
 	public bool isFrozen = false;
 	private float _frostDamageCountDown = 0;
+	private Sequence _frostSequence;
 
 
 	public void SetData( Chars charID, Wands wandID, Spells spellID)
@@ -89,9 +90,8 @@ public class ItemEnemyNew : Character
 		this._direction = 0;
 
 		this._timeSwingValue = 0;
-		// Uses shootTimeMin/Max before they are refreshed from the stats below, so the first delay
-		// comes from the previous values.
-		this._timeShootValue = UnityEngine.Random.Range( this.shootTimeMin, this.shootTimeMax);
+		// The first delay comes from the loaded enemy's stats, as shootTimeMin/Max do below.
+		this._timeShootValue = UnityEngine.Random.Range( this._dataEnemyStats.intervalMin, this._dataEnemyStats.intervalMax);
 
 
 		this._xValue = p.x;
@@ -202,18 +202,19 @@ public class ItemEnemyNew : Character
 		this.isFrozen = bl;
 		// Stops the looping flash or a running fade before starting the other.
 		this.SR_Frost2.DOKill();
+		this._frostSequence.Kill();
 		if ( this.isFrozen)
 		{
 			this._frostDamageCountDown = 1;
 			this.SR_Frost2.gameObject.SetActive( true);
 
 			this.SR_Frost2.color = new Color( 1, 1, 1, 0.5f);
-			Sequence s = DOTween.Sequence();
+			this._frostSequence = DOTween.Sequence();
 
-			s.Append( this.SR_Frost2.DOFade( 1, 0.2f));
-			s.Append( this.SR_Frost2.DOFade( 0.5f, 0.2f));
+			this._frostSequence.Append( this.SR_Frost2.DOFade( 1, 0.2f));
+			this._frostSequence.Append( this.SR_Frost2.DOFade( 0.5f, 0.2f));
 
-			s.SetLoops( -1);
+			this._frostSequence.SetLoops( -1);
 		} else {
 			this.SR_Frost2.DOFade( 0, 0.1f).OnComplete( () => {
 				this.SR_Frost2.gameObject.SetActive( false);

@@ -77,6 +77,8 @@ public class ItemWand : MonoBehaviour
         {
             return;
         }
+        // Stops a running fade so it cannot overwrite the white set next.
+        _sprite.DOKill();
         _sprite.color = Color.white;
     }
 

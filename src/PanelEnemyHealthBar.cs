@@ -66,9 +66,14 @@ public class PanelEnemyHealthBar : MonoBehaviour
   
         for(int i = 0; i < lineCount; i++)
         {
-            if(0 < i)
+            if(i < arrayLines.Count)
             {
-                // The template is reused as the first line; only later lines are cloned.
+                // The template is reused as the first line, and lines from an earlier call as the
+                // later ones; only lines still missing are cloned.
+                tx = arrayLines[i];
+            }
+            else
+            {
                 tx = Instantiate<Transform>(first, Container_Lines);
                 arrayLines.Add(tx);
             }

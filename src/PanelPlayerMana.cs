@@ -85,11 +85,14 @@ public class PanelPlayerMana : MonoBehaviour
 		}
 		float num4 = num2 * this.totalWidth;
 		RectTransform rectTransform2 = rectTransform;
-		// Calling this again clones more copies and appends them, so arrayLines grows on each
-		// activation.
+		// Calling this again reuses the copies made before and clones only the lines still missing.
 		for (int j = 0; j < this.lineCount; j++)
 		{
-			if (0 < j)
+			if (j < this.arrayLines.Count)
+			{
+				rectTransform2 = this.arrayLines[j];
+			}
+			else
 			{
 				rectTransform2 = UnityEngine.Object.Instantiate<RectTransform>(rectTransform, this.Container_Lines);
 				this.arrayLines.Add(rectTransform2);

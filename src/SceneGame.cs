@@ -97,10 +97,10 @@ public class SceneGame : MonoBehaviour {
     //------------start-----------------
 
     private void Awake() {
-        // This keeps a single instance. Destroy only takes effect at the end of the frame, and the
-        // next line still assigns _instance to this duplicate.
+        // This keeps a single instance: a duplicate destroys itself and leaves _instance as it is.
         if (_instance != null && _instance != this) {
             Destroy(this.gameObject);
+            return;
         }
 
         _instance = this;
@@ -520,8 +520,9 @@ public class SceneGame : MonoBehaviour {
         Panel_Task.Show();
         Panel_Level.Show();
         UI_Game.SetActive(true);
-        // The shadow image is kept off only for the background object named Background_Sea.
-        if(background.gameObject.name != "Background_Sea") {
+        // The shadow image is kept off only for the sea background, whose instance is named
+        // Background_Sea(Clone).
+        if(background.gameObject.name != "Background_Sea(Clone)") {
             Image_Shadow.SetActive(true);
         }
 

@@ -320,4 +320,64 @@ public class GameTests
         Assert.InRange(game._arrayItemEnemy.Count, 1, 2);
         Assert.True(game._arrayItemEnemy[0].Panel_HealthBar.healthMax > 0);
     }
+
+    [Fact]
+    public void TheAttackButtonHiddenWhileHeldTakesTheFirstPressOnceShownAgain()
+    {
+        SceneGame game = Play();
+        ButtonAttack button = game.Button_Attack;
+        PanelPlayerMana mana = game.itemPlayer.Panel_PlayerMana;
+        Vector3 scale = button.transform.localScale;
+        EngineHost.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(0f, 20f, 0f)));
+        Do("down Button_Attack");
+        EngineHost.Run(0.5f);
+        button.Enable(false);
+        Do("up Button_Attack");
+        button.Enable(true);
+        Assert.Equal(scale, button.transform.localScale);
+
+        EngineHost.Run(5f);
+        Do("down Button_Attack");
+        EngineHost.Run(0.5f);
+        Assert.True(mana.manaValue < mana.manaMax);
+        Assert.True(button.transform.localScale.x > scale.x);
+    }
+
+    [Fact]
+    public void ACoinBurstCallsBackOnceAndASecondControllerLeavesTheLiveOnes()
+    {
+        SceneGame game = Play();
+        int calls = 0;
+        ControllerCoinParticles coins = ControllerCoinParticles.Instance;
+        coins.SetCallback(() => calls++).MoveNext();
+        coins.Activate(Vector3.zero, 10);
+        EngineHost.Run(4f);
+        Assert.Equal(1, calls);
+
+        Object.Instantiate(ControllerCombo.Instance.gameObject);
+        Object.Instantiate(coins.gameObject);
+        EngineHost.Step();
+        Bolt(game._arrayItemEnemy[0].Point_Center.position, 1000f);
+        Assert.Contains("Combo_Lethal0", GameRun.Screen("ControllerCombo"));
+        Assert.NotEmpty(coins.arrayCoinPacks);
+
+        Object.Instantiate(game.gameObject);
+        EngineHost.Step();
+        Assert.Same(game, SceneGame.Instance);
+    }
+
+    [Fact]
+    public void AFrostHitSlowsTheEnemyWhoseFlashEndsWithTheFreeze()
+    {
+        SceneGame game = Play();
+        ItemEnemyNew enemy = game._arrayItemEnemy[0];
+        game.itemPlayer._itemSpell.hasFrost = true;
+        Bolt(enemy.Point_Center.position, 1f);
+        Assert.True(enemy.isFrozen);
+        EngineHost.Run(1.5f);
+        Assert.False(enemy.isFrozen);
+        Assert.False(enemy.SR_Frost2.gameObject.activeSelf);
+        EngineHost.Run(0.3f);
+        Assert.Equal(0f, enemy.SR_Frost2.color.a);
+    }
 }
