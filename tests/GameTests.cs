@@ -367,7 +367,7 @@ public class GameTests
     }
 
     [Fact]
-    public void AFrostHitSlowsTheEnemyWhoseFlashEndsWithTheFreeze()
+    public void AFrostHitFreezesTheEnemyWhoseFlashEndsWithTheFreeze()
     {
         SceneGame game = Play();
         ItemEnemyNew enemy = game._arrayItemEnemy[0];
