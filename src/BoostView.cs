@@ -48,7 +48,7 @@ public class BoostView : MonoBehaviour
 
 	private void Start()
 	{
-		// Subscribes without a matching unsubscribe in this class.
+		// OnDestroy unsubscribes, so a tile gone with its scene is not called.
 		CanvasPanels.OnPermanentBoostPurchased += this.OnPermanentBoostPurchased;
 		this._boost = ManagerGame.Instance.Player.GetBoostByID(this.boostID);
 		this.Text_Name.text = this._boost.Name.ToUpper();
@@ -68,6 +68,11 @@ public class BoostView : MonoBehaviour
 		{
 			this.UpdateTimerAndDots();
 		}
+	}
+
+	private void OnDestroy()
+	{
+		CanvasPanels.OnPermanentBoostPurchased -= this.OnPermanentBoostPurchased;
 	}
 
 	private void OnPermanentBoostPurchased(DataBoost boost)

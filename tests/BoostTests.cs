@@ -258,5 +258,12 @@ public class BoostTests
         Assert.Equal(GameState.GAME, SceneGame.gameState);
         Assert.Equal(BoostState.ACTIVE, X2.State);
         Assert.Equal(BoostState.ACTIVE, shield.State);
+
+        // The game's tiles leave with their scene, and their handlers with them.
+        GameTests.Do("tap SceneFinish.Trigger_ButtonClick_Home");
+        EngineHost.Run(1f);
+        GameTests.Do("click Tab_BOOSTS");
+        GameTests.Do("wait 1");
+        Assert.All(CanvasPanels.OnPermanentBoostPurchased.GetInvocationList(), h => Assert.True((Object)h.Target));
     }
 }
