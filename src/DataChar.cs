@@ -68,6 +68,7 @@ public class DataChar : DataProduct
         _level = level;
         _priceInCoins = priceInCoins;
         _priceInCrystals = priceInCrystals;
+        _charTypes = charType;
     }
 
     public override void Open()

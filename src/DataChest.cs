@@ -306,15 +306,15 @@ public class DataChest : DataProduct
 
         DataReward out_DataReward = null;
 
-        // With weights 50, 30 and 20, the roll is 0..99. Rolls 0..50 pick the first entry, 51..80
-        // the second and 81..99 the third. If all weights are 0, the roll is 0 and the first entry
+        // With weights 50, 30 and 20, the roll is 0..99. Rolls 0..49 pick the first entry, 50..79
+        // the second and 80..99 the third. If all weights are 0, the roll is 0 and the first entry
         // is taken.
         int randomNumber = UnityEngine.Random.Range(0, possibilityTotal);
         int possibilityCurrent = 0;
         for (int i = 0; i < array.Count; i++)
         {
             possibilityCurrent += array[i].possibility;
-            if (randomNumber <= possibilityCurrent)
+            if (randomNumber < possibilityCurrent || possibilityTotal == 0)
             {
                 out_DataReward = array[i];
                 array.RemoveAt(i);

@@ -20,12 +20,12 @@ public class MainLoader : MonoBehaviour
 	private IEnumerator LoadYourAsyncScene()
 	{
 		AsyncOperation async = SceneManager.LoadSceneAsync("MainMenu");
-		// Progress is read once before the wait, so the text shows only the starting percentage.
-		int scaledPerc = (int)(async.progress * 100f);
-		this.Text_Percent.text = scaledPerc + "%";
 		async.allowSceneActivation = true;
 		while (!async.isDone)
 		{
+			// Progress is read on each frame of the wait, so the text follows the load.
+			int scaledPerc = (int)(async.progress * 100f);
+			this.Text_Percent.text = scaledPerc + "%";
 			yield return null;
 		}
 		this.Text_Percent.text = "Loading Complete";

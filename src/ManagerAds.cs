@@ -549,7 +549,7 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 		if(times.Count <= indexTime)
 		{
 			SetGiftType(GIFT_TYPE.VIDEO);
-			SetGiftTime(0f);
+			SetGiftTime(-100f);
 			SetGiftState(GIFT_STATE.NOT_AVAILABLE);
 
 			return;

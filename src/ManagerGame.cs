@@ -164,8 +164,8 @@ public class ManagerGame : MonoBehaviour
             {
                 StreamReader reader = new StreamReader(path);
                 jsonStr = reader.ReadToEnd();
-                jsonData = JSON.Parse(jsonStr);
                 reader.Close();
+                jsonData = JSON.Parse(jsonStr);
 
                 TextAsset jsonFile = Resources.Load("Data/Data") as TextAsset;
                 jsonStr = jsonFile.text;
@@ -1374,7 +1374,7 @@ public class ManagerGame : MonoBehaviour
         for (int i = 0; i < _arrayDataChestsForAds.Count; ++i)
         {
             range += _arrayDataChestsForAds[i].possibility;
-            if (random <= range)
+            if (random < range)
             {
                 return _arrayDataChestsForAds[i].chestID;
             }

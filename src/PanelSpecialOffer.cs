@@ -16,6 +16,7 @@ public class PanelSpecialOffer : MonoBehaviour
 
     DataInAppAction _inAppAction;
     string _imageURL;
+    Sprite _banner;
 
 	void Start ()
 	{
@@ -84,16 +85,32 @@ public class PanelSpecialOffer : MonoBehaviour
 
     IEnumerator LoadBackgroundImageCoroutine()
     {
-        Texture2D tex = new Texture2D(0, 0);
+        Texture2D tex;
         WWW www = new WWW(_imageURL);
 
         yield return www;
 
+        // A failed load shows neither a banner nor the buy button; the loader stops.
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            www.Dispose();
+            Loader.gameObject.SetActive(false);
+            Loader.DOKill();
+            yield break;
+        }
         tex = www.texture;
+        www.Dispose();
 
+        // The banner loaded before is released with its texture.
+        if (_banner != null)
+        {
+            Destroy(_banner.texture);
+            Destroy(_banner);
+        }
         // The sprite covers the whole texture and is centred on it; the buy button appears only
         // after it is set.
         Sprite sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+        _banner = sprite;
         Image_Background.sprite = sprite;
         Image_Background.color = Color.white;
 

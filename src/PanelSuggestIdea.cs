@@ -60,9 +60,9 @@ public class PanelSuggestIdea : MonoBehaviour
         Text_Sending.gameObject.SetActive(false);
         Text_Error.gameObject.SetActive(false);
 
-        // Only network errors show the error text and bring back the form after 0.8 s; any other
-        // reply counts as sent, and the panel closes after 0.9 s.
-        if (www.isNetworkError)
+        // A network error or an HTTP error status shows the error text and brings back the form
+        // after 0.8 s; any other reply counts as sent, and the panel closes after 0.9 s.
+        if (www.isNetworkError || www.responseCode >= 400)
         {
             Text_Error.gameObject.SetActive(true);
             ManagerTime.Instance.Delay(0.8f, () => { Content.SetActive(true); });
@@ -72,5 +72,6 @@ public class PanelSuggestIdea : MonoBehaviour
             Text_Thanks.gameObject.SetActive(true);
             ManagerTime.Instance.Delay(0.9f, () => { gameObject.SetActive(false); });
         }
+        www.Dispose();
     }
 }

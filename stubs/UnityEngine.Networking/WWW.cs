@@ -26,6 +26,7 @@ namespace UnityEngine
 
         public string url { get { return _request.url; } }
         public bool isDone { get { return _request.isDone; } }
+        public string error { get { return _request.error; } }
         public override bool keepWaiting { get { return !isDone; } }
         public byte[] bytes { get { return isDone && _request.downloadHandler.data != null ? _request.downloadHandler.data : new byte[0]; } }
 
