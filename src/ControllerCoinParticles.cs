@@ -239,8 +239,8 @@ public class ControllerCoinParticles : MonoBehaviour {
 				}
 			}
 
-			// CanCallBack runs before the empty check so an empty pack still fires the callback
-			// before it is removed.
+			// CanCallBack runs before the empty check so an empty pack whose half-way call has not
+			// fired still fires the callback before it is removed.
 			if(itempack.CanCallBack()) {
 				if(_callBackFinish != null) {
 					_callBackFinish();
