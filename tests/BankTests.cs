@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Issue 8, part 2: the banner, the BANK screen and the weekend offer, through the player loop.</summary>
+/// <summary>The banner, the BANK screen and the weekend offer, through the player loop.</summary>
 public class BankTests
 {
     /// <summary>Runs player-loop commands and returns what the stand-ins printed meanwhile.</summary>

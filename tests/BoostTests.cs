@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Boosts (issue 7): the BOOSTS screen, boosts counting down in play, their effects, the in-game boosts panel, permanent boosts.</summary>
+/// <summary>Boosts: the BOOSTS screen, boosts counting down in play, their effects, the in-game boosts panel, permanent boosts.</summary>
 public class BoostTests
 {
     static DataBoost X2 { get { return ManagerGame.Instance.Player.dataBoostX2; } }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Held chests, opening them, the CHESTS screen and buying chests (issue 6).</summary>
+/// <summary>Held chests, opening them, the CHESTS screen and buying chests.</summary>
 public class ChestTests
 {
     static bool Active(string name)

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static MenuTests;
 
-/// <summary>Small menu jobs (issue 9): the rate reward hero, suggest an idea, the location hint, the badges.</summary>
+/// <summary>The rate reward hero, suggest an idea, the location hint, the badges.</summary>
 public class ExtrasTests
 {
     [Fact]

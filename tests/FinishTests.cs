@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The finish screen (issue 5), reached by losing a run in the game scene host/ builds.</summary>
+/// <summary>The finish screen, reached by losing a run in the game scene host/ builds.</summary>
 public class FinishTests
 {
     /// <summary>The player of that level stands still until shot down; the screen and its revive button pop in.</summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The main menu (issue 3), played through the player loop on the scene host/ builds.</summary>
+/// <summary>The main menu, played through the player loop on the scene host/ builds.</summary>
 public class MenuTests
 {
     internal static void Do(string line)
