@@ -36,21 +36,21 @@ public class DataGameStatsEdit {
         var json = JSON.Parse("{}");
         
         // Each multiplier list keeps its own length and index order; empty lists export as [].
-        JSONArray arr = new JSONArray();
+        JSONArray charStatsMultipliers = new JSONArray();
         for (int i = 0; i < arrayCharStatsMultiplier.Count; i++)        
-            arr.Add(arrayCharStatsMultiplier[i]);        
+            charStatsMultipliers.Add(arrayCharStatsMultiplier[i]);        
         // Exported keys are the plural names, such as "CharStatsMultipliers", not the field names.
-        json["CharStatsMultipliers"] = arr;
+        json["CharStatsMultipliers"] = charStatsMultipliers;
 
-        JSONArray arr2 = new JSONArray();
+        JSONArray charCostsMultipliers = new JSONArray();
         for (int i = 0; i < arrayCharCostsMultiplier.Count; i++)        
-            arr2.Add(arrayCharCostsMultiplier[i]);        
-        json["CharCostsMultipliers"] = arr2;
+            charCostsMultipliers.Add(arrayCharCostsMultiplier[i]);        
+        json["CharCostsMultipliers"] = charCostsMultipliers;
 
-        JSONArray arr3 = new JSONArray();
+        JSONArray charUpgradeCostsMultipliers = new JSONArray();
         for (int i = 0; i < arrayCharUpgradeCostsMultiplier.Count; i++)        
-            arr3.Add(arrayCharUpgradeCostsMultiplier[i]);        
-        json["CharUpgradeCostsMultipliers"] = arr3;
+            charUpgradeCostsMultipliers.Add(arrayCharUpgradeCostsMultiplier[i]);        
+        json["CharUpgradeCostsMultipliers"] = charUpgradeCostsMultipliers;
 
         json["enemyFlyCoefficient"] = enemyFlyCoefficient;
         json["flyingSpeed"] = flyingSpeed;

@@ -86,12 +86,12 @@ public class DataLevelEdit {
         json["enemyMultiplier"] = enemyMultiplier;
 
         // Chests keep insertion order in the exported array; an empty list exports as [].
-        JSONArray arr = new JSONArray();
+        JSONArray chests = new JSONArray();
         for (int i = 0; i < arrayDataChest.Count; i++)
         {
-            arr.Add(arrayDataChest[i].GetJSON());
+            chests.Add(arrayDataChest[i].GetJSON());
         }
-        json["chests"] = arr;        
+        json["chests"] = chests;        
 
         return json;
     }
