@@ -118,17 +118,17 @@ public class DataWonChest
 		// defaults.
 		if (this._wonType == ChestWonType.Task)
 		{
-			string[] arr = wonChestData.Split(separator);
-			this._locationID = arr[0];
-			this._enemyID = (Chars)System.Enum.Parse(typeof(Chars), arr[1]);
-			this._completionScore = System.Convert.ToInt32(arr[2]);
+			string[] parts = wonChestData.Split(separator);
+			this._locationID = parts[0];
+			this._enemyID = (Chars)System.Enum.Parse(typeof(Chars), parts[1]);
+			this._completionScore = System.Convert.ToInt32(parts[2]);
 		}
 		else
 		if (this._wonType == ChestWonType.Level)
 		{
-			string[] arr = wonChestData.Split(separator);
-			this._level = System.Convert.ToInt32(arr[0]);
-			this._chestPercent = (float)System.Convert.ToDouble(arr[1]);
+			string[] parts = wonChestData.Split(separator);
+			this._level = System.Convert.ToInt32(parts[0]);
+			this._chestPercent = (float)System.Convert.ToDouble(parts[1]);
 		}
 	}
 
