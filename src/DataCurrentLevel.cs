@@ -35,18 +35,18 @@ public class DataCurrentLevel
 
     public void TakeLineChest(float percent)
     {
-        int trueLinePersencent = (int)(percent * 100f);
+        int linePercent = (int)(percent * 100f);
 
         for (int i = 0; i < _dataLevel.ArrayDataChest.Count; i++)
         {
             int chestPercent = (int)( _dataLevel.ArrayDataChest[i].Percent * 100f );
 
             // Only the first matching chest is marked; no match changes nothing.
-            if (chestPercent == trueLinePersencent)
+            if (chestPercent == linePercent)
             {
                 _dataLevel.ArrayDataChest[i].ChestTaken = true;
 
-                PlayerPrefs.SetInt($"ChestTaken_{trueLinePersencent}", 1);
+                PlayerPrefs.SetInt($"ChestTaken_{linePercent}", 1);
 
                 return;
             }
