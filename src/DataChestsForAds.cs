@@ -17,10 +17,10 @@ public class DataChestsForAds
 
     public static DataChestsForAds Create(Chests chestID, int possibility)
     {
-        var newDataShopChest = new DataChestsForAds();
-        newDataShopChest.chestID = chestID;
-        newDataShopChest.possibility = possibility;
+        var newDataChestsForAds = new DataChestsForAds();
+        newDataChestsForAds.chestID = chestID;
+        newDataChestsForAds.possibility = possibility;
 
-        return newDataShopChest;
+        return newDataChestsForAds;
     }
 }

@@ -17,13 +17,13 @@ public class DataEnemy
     /// </summary>
     public static DataEnemy Create(Chars charID, Wands wandID, Spells spellID)
     {
-        DataEnemy dataLevel = new DataEnemy();
+        DataEnemy dataEnemy = new DataEnemy();
 
-        dataLevel._charID = charID;
-        dataLevel._wandID = wandID;
-        dataLevel._spellID = spellID;
+        dataEnemy._charID = charID;
+        dataEnemy._wandID = wandID;
+        dataEnemy._spellID = spellID;
 
-        return dataLevel;
+        return dataEnemy;
     }
 
     public Chars CharID => _charID;

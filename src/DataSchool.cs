@@ -21,11 +21,11 @@ public class DataSchool
 
 	public static DataSchool Create(Schools schoolID, Chars defaultCharID, string text)
 	{
-		var dLocation = new DataSchool();
-		dLocation._schoolID = schoolID;
-		dLocation._defaultCharID = defaultCharID;
-		dLocation._text = text;
-		return dLocation;
+		var dSchool = new DataSchool();
+		dSchool._schoolID = schoolID;
+		dSchool._defaultCharID = defaultCharID;
+		dSchool._text = text;
+		return dSchool;
 	}
 
 	public void SetData(Chars defaultCharID, string text)
