@@ -40,19 +40,19 @@ public class DataRewards
     {
         TextAsset textAsset = (TextAsset)Resources.Load("RewardsData");
         string text = textAsset.text;
-        JSONNode jSONNode = JSON.Parse(text);
+        JSONNode jsonNode = JSON.Parse(text);
         arrayDataRewardRow = new List<DataRewardRow>();
 
 #if UNITY_IOS
-        jSONNode = jSONNode["iOS"];
+        jsonNode = jsonNode["iOS"];
 #elif UNITY_ANDROID
-        jSONNode = jSONNode["Android"];
+        jsonNode = jsonNode["Android"];
 #else
-        jSONNode = jSONNode["Android"];
+        jsonNode = jsonNode["Android"];
 #endif
-        this._canShowRate = jSONNode["show"].AsBool;
+        this._canShowRate = jsonNode["show"].AsBool;
 
-        foreach (JSONNode row in jSONNode["data"].AsArray)
+        foreach (JSONNode row in jsonNode["data"].AsArray)
         {
             RewardType rewardType = (RewardType)System.Enum.Parse(typeof(RewardType), row["rewardType"]);
             RewardIcons rewardIcon = (RewardIcons)System.Enum.Parse(typeof(RewardIcons), row["rewardIcons"]);
