@@ -84,9 +84,9 @@ public class ManagerAnalytics : MonoBehaviour
 
             // This reports the milestone just crossed. For example, crossing 60 seconds sends
             // "playTime:total:01_m". At most one milestone is reported per frame.
-            int time_ = (int)(_arrayTimes[_timeValueTotalTargetIndex - 1] / 60);
+            int minutes = (int)(_arrayTimes[_timeValueTotalTargetIndex - 1] / 60);
 
-            GameAnalytics.NewDesignEvent("playTime:total:" + IntToString(time_) + "_m");
+            GameAnalytics.NewDesignEvent("playTime:total:" + IntToString(minutes) + "_m");
         }
 
         // Gameplay time advances only while the GAME scene is current.
@@ -101,9 +101,9 @@ public class ManagerAnalytics : MonoBehaviour
                     _arrayTimes.Add(_arrayTimes[_arrayTimes.Count - 1] + 300);
                 }
 
-                int time_ = (int)(_arrayTimes[_timeValueGameTargetIndex - 1] / 60);
+                int minutes = (int)(_arrayTimes[_timeValueGameTargetIndex - 1] / 60);
 
-                GameAnalytics.NewDesignEvent("playTime:gameplay:" + IntToString(time_) + "_m");
+                GameAnalytics.NewDesignEvent("playTime:gameplay:" + IntToString(minutes) + "_m");
             }
         }
         
