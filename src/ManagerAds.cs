@@ -406,14 +406,14 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 
 			// The daily reset falls at 04:00 local time today. For example, a last check at 03:30
 			// and a check now at 04:10 restart the gift intervals from index 0.
-			System.DateTime yesterday_time = new System.DateTime(currentTime.Year, currentTime.Month, currentTime.Day, 4, 0, 0, System.DateTimeKind.Local);
-			System.TimeSpan yestoday_stamp = yesterday_time.Subtract(new System.DateTime(1970, 1, 1, 0, 0, 0));
+			System.DateTime resetTime = new System.DateTime(currentTime.Year, currentTime.Month, currentTime.Day, 4, 0, 0, System.DateTimeKind.Local);
+			System.TimeSpan resetStamp = resetTime.Subtract(new System.DateTime(1970, 1, 1, 0, 0, 0));
 			
 			if(lastTimeStemp == 0)
 			{
 				indexTime = 0;
 			}
-			else if(lastTimeStemp < yestoday_stamp.TotalSeconds && yestoday_stamp.TotalSeconds < currentStamp.TotalSeconds)
+			else if(lastTimeStemp < resetStamp.TotalSeconds && resetStamp.TotalSeconds < currentStamp.TotalSeconds)
 			{
 				indexTime = 0;
 			}

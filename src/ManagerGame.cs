@@ -1057,10 +1057,10 @@ public class ManagerGame : MonoBehaviour
         {
             prevTimeStampe = PlayerPrefs.GetInt("LastTimeStemp");
 
-            DateTime _nextDay = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, 4, 0, 0, DateTimeKind.Local);
-            TimeSpan _ts = _nextDay.Subtract(new DateTime(1970, 1, 1, 0, 0, 0));
+            DateTime resetTime = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, 4, 0, 0, DateTimeKind.Local);
+            TimeSpan resetStamp = resetTime.Subtract(new DateTime(1970, 1, 1, 0, 0, 0));
 
-            if (prevTimeStampe == 0 || prevTimeStampe < _ts.TotalSeconds && _ts.TotalSeconds < timeSpan.TotalSeconds)
+            if (prevTimeStampe == 0 || prevTimeStampe < resetStamp.TotalSeconds && resetStamp.TotalSeconds < timeSpan.TotalSeconds)
             {
                 SetTasks();
                 _dataCurrentLevel.ClearAll();
