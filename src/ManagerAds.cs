@@ -558,8 +558,7 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 		winChestID = ManagerGame.Instance.GetRandomChestForAd();
 		PlayerPrefs.SetString("WinChestID", winChestID.ToString());
 
-		float timestampCurrent = times[indexTime];
-		SetGiftTime(timestampCurrent);
+		SetGiftTime(times[indexTime]);
 		SetGiftType(GIFT_TYPE.VIDEO);
 
 		if(CallBackUpdateState != null)
@@ -581,8 +580,7 @@ public class ManagerAds : MonoBehaviour, IBannerAdListener, IRewardedVideoAdList
 		PlayerPrefs.SetString("WinChestID", winChestID.ToString());
 
 		// This needs times to hold at least one entry.
-		float timestampCurrent = times[indexTime];
-		SetGiftTime(timestampCurrent);
+		SetGiftTime(times[indexTime]);
 		SetGiftType(GIFT_TYPE.VIDEO);
 
 		PlayerPrefs.SetInt("IndexTime", indexTime);
