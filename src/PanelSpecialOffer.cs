@@ -124,8 +124,8 @@ public class PanelSpecialOffer : MonoBehaviour
         _inAppAction = inAppAction;
         // The banner name is the last underscore part of the product name, so a product such as
         // X_Y_Z loads Z.png.
-        var ss = inAppAction.product.ToString().Split('_');
-        _imageURL = "https://www.studio.example/static/banners/" + ss[ss.Length - 1] + ".png";
+        var nameParts = inAppAction.product.ToString().Split('_');
+        _imageURL = "https://www.studio.example/static/banners/" + nameParts[nameParts.Length - 1] + ".png";
 
         Text_Price.text = _inAppAction.LocalizedPrice;
         // Runs on the panels manager, so the load carries on when this panel is disabled.
