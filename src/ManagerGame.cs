@@ -196,8 +196,6 @@ public class ManagerGame : MonoBehaviour
 
         ManagerAnalytics.Analytics_SetDimention1(jsonData["Version"]);
 
-        char[] sepparator = { '_' };
-
         arrayChests = new List<DataChest>();
 
         // Enum.Parse throws on a name the enum does not define, and none of the parsing below is
@@ -669,8 +667,6 @@ public class ManagerGame : MonoBehaviour
     public void UpdateContent(JSONNode jsonData)
     {
         ManagerAnalytics.Analytics_SetDimention1(jsonData["Version"]);
-
-        char[] sepparator = { '_' };
 
         JSONNode jsonGameStats = jsonData["GameStats"];
         _dataGameStats.arrayCharStatsMultiplier = new List<float>();

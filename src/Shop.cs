@@ -79,7 +79,6 @@ public class Shop
 
 	public static void SetWand(DataWand wand)
 	{
-		var prevChar = Shop.Character;
 		// Compares by ID against the player record rather than by reference.
 		if (wand.WandID == ManagerGame.Instance.Player.WandID) return;
 		ManagerGame.Instance.Player.WandID = wand.WandID;
