@@ -61,19 +61,19 @@ public class PanelPlayerMana : MonoBehaviour
 	{
 		// The first entry is the template divider; copies are cloned from it and it is reused as
 		// the first line.
-		RectTransform rectTransform = this.arrayLines[0];
+		RectTransform firstLine = this.arrayLines[0];
 		// Divider width converted to mana units and padded by 20%, e.g. width 4 of totalWidth 400
 		// with manaMax 100 gives 1.2 mana.
-		float num = rectTransform.sizeDelta.x;
-		num /= this.totalWidth;
-		num *= this.manaMax;
-		num *= 1.2f;
+		float lineWidth = firstLine.sizeDelta.x;
+		lineWidth /= this.totalWidth;
+		lineWidth *= this.manaMax;
+		lineWidth *= 1.2f;
 		this.lineCount = (int)((float)this.manaMax / ManagerGame.Instance.GameStats.SplitAmount);
-		float num2 = ManagerGame.Instance.GameStats.SplitAmount / this.manaMax;
+		float splitRate = ManagerGame.Instance.GameStats.SplitAmount / this.manaMax;
 		// Leftover mana after the last full split; if it is smaller than a divider's padded width
 		// the last line would sit on the bar's end, so it is dropped.
-		float num3 = this.manaMax - (float)((int)ManagerGame.Instance.GameStats.SplitAmount * this.lineCount);
-		if (num3 <= num)
+		float remain = this.manaMax - (float)((int)ManagerGame.Instance.GameStats.SplitAmount * this.lineCount);
+		if (remain <= lineWidth)
 		{
 			this.lineCount--;
 		}
@@ -83,24 +83,24 @@ public class PanelPlayerMana : MonoBehaviour
 		{
 			this.arrayLines[i].gameObject.SetActive(false);
 		}
-		float num4 = num2 * this.totalWidth;
-		RectTransform rectTransform2 = rectTransform;
+		float lineSpacing = splitRate * this.totalWidth;
+		RectTransform line = firstLine;
 		// Calling this again reuses the copies made before and clones only the lines still missing.
 		for (int j = 0; j < this.lineCount; j++)
 		{
 			if (j < this.arrayLines.Count)
 			{
-				rectTransform2 = this.arrayLines[j];
+				line = this.arrayLines[j];
 			}
 			else
 			{
-				rectTransform2 = UnityEngine.Object.Instantiate<RectTransform>(rectTransform, this.Container_Lines);
-				this.arrayLines.Add(rectTransform2);
+				line = UnityEngine.Object.Instantiate<RectTransform>(firstLine, this.Container_Lines);
+				this.arrayLines.Add(line);
 			}
 			// Lines sit at each split boundary, e.g. split 25 of max 100 on width 400 places them
 			// at 100, 200, 300.
-			rectTransform2.anchoredPosition = new Vector2(num4 * (float)(j + 1), 0f);
-			rectTransform2.gameObject.SetActive(true);
+			line.anchoredPosition = new Vector2(lineSpacing * (float)(j + 1), 0f);
+			line.gameObject.SetActive(true);
 		}
 	}
 
@@ -116,9 +116,9 @@ public class PanelPlayerMana : MonoBehaviour
 	public void SetShieldValue(float shieldCost)
 	{
 		this.shieldCost = shieldCost;
-		float num = shieldCost / this.manaMax;
-		this.RT_Shield.anchoredPosition = new Vector2(this.totalWidth * num, 0f);
-		this.Progress_Shield.sizeDelta = new Vector2(this.totalWidth * num, this.Progress_Shield.sizeDelta.y);
+		float rate = shieldCost / this.manaMax;
+		this.RT_Shield.anchoredPosition = new Vector2(this.totalWidth * rate, 0f);
+		this.Progress_Shield.sizeDelta = new Vector2(this.totalWidth * rate, this.Progress_Shield.sizeDelta.y);
 	}
 
 	/// <summary>
@@ -130,8 +130,8 @@ public class PanelPlayerMana : MonoBehaviour
 		this.manaMax = mana;
 		this.manaValue = mana;
 		this.fillRate = fillRate;
-		float num = this.manaValue / this.manaMax;
-		this.ProgressLine.sizeDelta = new Vector2(this.totalWidth * num, this.ProgressLine.sizeDelta.y);
+		float rate = this.manaValue / this.manaMax;
+		this.ProgressLine.sizeDelta = new Vector2(this.totalWidth * rate, this.ProgressLine.sizeDelta.y);
 		this.Icon_Shield_Passive.gameObject.SetActive(false);
 		this.Icon_Shield_Active.gameObject.SetActive(true);
 		this.Container_Shield.DOKill(false);
@@ -166,8 +166,8 @@ public class PanelPlayerMana : MonoBehaviour
 			return false;
 		}
 		this.manaValue -= mana;
-		float num = this.manaValue / this.manaMax;
-		this.ProgressLine.sizeDelta = new Vector2(this.totalWidth * num, this.ProgressLine.sizeDelta.y);
+		float rate = this.manaValue / this.manaMax;
+		this.ProgressLine.sizeDelta = new Vector2(this.totalWidth * rate, this.ProgressLine.sizeDelta.y);
 		// The shield visuals are toggled only on a state change, checked through Progress_Shield's
 		// active flag.
 		if (this.manaValue < this.shieldCost)
@@ -231,7 +231,7 @@ public class PanelPlayerMana : MonoBehaviour
 			this.Icon_Shield_Passive.gameObject.SetActive(false);
 			this.Icon_Shield_Active.gameObject.SetActive(true);
 		}
-		float num = this.manaValue / this.manaMax;
-		this.ProgressLine.sizeDelta = new Vector2(this.totalWidth * num, this.ProgressLine.sizeDelta.y);
+		float rate = this.manaValue / this.manaMax;
+		this.ProgressLine.sizeDelta = new Vector2(this.totalWidth * rate, this.ProgressLine.sizeDelta.y);
 	}
 }

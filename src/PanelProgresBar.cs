@@ -36,19 +36,19 @@ public class PanelProgresBar : MonoBehaviour
 		}
 		// Number of dividers is total divided by SplitAmount, truncated, e.g. 100 / 30 gives 3.
 		this.lineCount = (int)((float)total / ManagerGame.Instance.GameStats.SplitAmount);
-		float num = ManagerGame.Instance.GameStats.SplitAmount / total;
-		num *= this.totalWidth;
-		RectTransform rectTransform = this.arrayLines[0];
-		RectTransform rectTransform2 = rectTransform;
+		float lineSpacing = ManagerGame.Instance.GameStats.SplitAmount / total;
+		lineSpacing *= this.totalWidth;
+		RectTransform firstLine = this.arrayLines[0];
+		RectTransform line = firstLine;
 		for (int i = 0; i < this.lineCount; i++)
 		{
 			if (0 < i)
 			{
-				rectTransform2 = UnityEngine.Object.Instantiate<RectTransform>(rectTransform, this.Container_Lines);
-				this.arrayLines.Add(rectTransform2);
+				line = UnityEngine.Object.Instantiate<RectTransform>(firstLine, this.Container_Lines);
+				this.arrayLines.Add(line);
 			}
-			rectTransform2.anchoredPosition = new Vector2(num * (float)(i + 1), 0f);
-			rectTransform2.gameObject.SetActive(true);
+			line.anchoredPosition = new Vector2(lineSpacing * (float)(i + 1), 0f);
+			line.gameObject.SetActive(true);
 		}
 	}
 
@@ -66,13 +66,13 @@ public class PanelProgresBar : MonoBehaviour
 	/// </summary>
 	public void SetProgress(float progressMain, float progressExtra, float total)
 	{
-		float num = progressMain / total;
-		float num2 = this.tipWidth / this.totalWidth;
-		float num3 = progressExtra / total;
+		float mainRate = progressMain / total;
+		float tipRate = this.tipWidth / this.totalWidth;
+		float extraRate = progressExtra / total;
 		this.CreateLines(total);
 		if (progressExtra == 0f)
 		{
-			this.Progress_Main.sizeDelta = new Vector2(this.totalWidth * num, this.Progress_Main.sizeDelta.y);
+			this.Progress_Main.sizeDelta = new Vector2(this.totalWidth * mainRate, this.Progress_Main.sizeDelta.y);
 			if (this.Progress_Extra != null)
 			{
 				this.Progress_Extra.sizeDelta = new Vector2(0f, this.Progress_Extra.sizeDelta.y);
@@ -80,10 +80,10 @@ public class PanelProgresBar : MonoBehaviour
 		}
 		else
 		{
-			this.Progress_Main.sizeDelta = new Vector2(this.totalWidth * num, this.Progress_Main.sizeDelta.y);
+			this.Progress_Main.sizeDelta = new Vector2(this.totalWidth * mainRate, this.Progress_Main.sizeDelta.y);
 			if (this.Progress_Extra != null)
 			{
-				this.Progress_Extra.sizeDelta = new Vector2(this.totalWidth * num3, this.Progress_Extra.sizeDelta.y);
+				this.Progress_Extra.sizeDelta = new Vector2(this.totalWidth * extraRate, this.Progress_Extra.sizeDelta.y);
 			}
 		}
 	}
