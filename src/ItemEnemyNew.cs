@@ -290,7 +290,7 @@ public class ItemEnemyNew : Character
 	
 	private void LookAt()
 	{
-		Vector2 diff = (Vector2)( ( this._itemChar.Hand_Right.position - this._targetObject.position).normalized);
+		Vector2 diff = ( this._itemChar.Hand_Right.position - this._targetObject.position).normalized;
 
 		// Angle from the right hand to the target, in degrees after the next line; mirrored below
 		// when facing right.

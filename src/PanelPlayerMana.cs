@@ -68,11 +68,11 @@ public class PanelPlayerMana : MonoBehaviour
 		lineWidth /= this.totalWidth;
 		lineWidth *= this.manaMax;
 		lineWidth *= 1.2f;
-		this.lineCount = (int)((float)this.manaMax / ManagerGame.Instance.GameStats.SplitAmount);
+		this.lineCount = (int)(this.manaMax / ManagerGame.Instance.GameStats.SplitAmount);
 		float splitRate = ManagerGame.Instance.GameStats.SplitAmount / this.manaMax;
 		// Leftover mana after the last full split; if it is smaller than a divider's padded width
 		// the last line would sit on the bar's end, so it is dropped.
-		float remain = this.manaMax - (float)((int)ManagerGame.Instance.GameStats.SplitAmount * this.lineCount);
+		float remain = this.manaMax - (int)ManagerGame.Instance.GameStats.SplitAmount * this.lineCount;
 		if (remain <= lineWidth)
 		{
 			this.lineCount--;
@@ -99,7 +99,7 @@ public class PanelPlayerMana : MonoBehaviour
 			}
 			// Lines sit at each split boundary, e.g. split 25 of max 100 on width 400 places them
 			// at 100, 200, 300.
-			line.anchoredPosition = new Vector2(lineSpacing * (float)(j + 1), 0f);
+			line.anchoredPosition = new Vector2(lineSpacing * (j + 1), 0f);
 			line.gameObject.SetActive(true);
 		}
 	}

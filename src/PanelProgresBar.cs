@@ -35,7 +35,7 @@ public class PanelProgresBar : MonoBehaviour
 			return;
 		}
 		// Number of dividers is total divided by SplitAmount, truncated, e.g. 100 / 30 gives 3.
-		this.lineCount = (int)((float)total / ManagerGame.Instance.GameStats.SplitAmount);
+		this.lineCount = (int)(total / ManagerGame.Instance.GameStats.SplitAmount);
 		float lineSpacing = ManagerGame.Instance.GameStats.SplitAmount / total;
 		lineSpacing *= this.totalWidth;
 		RectTransform firstLine = this.arrayLines[0];
@@ -47,7 +47,7 @@ public class PanelProgresBar : MonoBehaviour
 				line = UnityEngine.Object.Instantiate<RectTransform>(firstLine, this.Container_Lines);
 				this.arrayLines.Add(line);
 			}
-			line.anchoredPosition = new Vector2(lineSpacing * (float)(i + 1), 0f);
+			line.anchoredPosition = new Vector2(lineSpacing * (i + 1), 0f);
 			line.gameObject.SetActive(true);
 		}
 	}
