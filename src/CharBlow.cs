@@ -65,10 +65,10 @@ public class CharBlow : MonoBehaviour {
 		if(name == "body") {
 			// Integer Random.Range excludes its upper bound, so this gives whole degrees 1 to 357,
 			// turned into radians by the factor pi/180.
-			return Random.Range(1, 358) * 0.017453292f;
+			return Random.Range(1, 358) * Mathf.Deg2Rad;
 		}
 
-		return Random.Range(1, 358) * 0.017453292f;
+		return Random.Range(1, 358) * Mathf.Deg2Rad;
 	}
 	
 	public void Blow() {

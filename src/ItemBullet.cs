@@ -79,7 +79,7 @@ public class ItemBullet : MonoBehaviour {
 
         // Degrees are converted to radians for a unit direction vector; the speed is applied in
         // EnterFrame.
-        angle *= 0.01745329252f;
+        angle *= Mathf.Deg2Rad;
         _velocityX = Mathf.Cos(angle);
         _velocityY = Mathf.Sin(angle);
 
