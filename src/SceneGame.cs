@@ -255,8 +255,8 @@ public class SceneGame : MonoBehaviour {
 
         // _replayXOffsetCount is the distance the player walks in from the left of the default
         // point. The time for that walk sets the camera speed, which is passed to ScrollOne.
-        float scrollPlayerY = _replayXOffsetCount;
-        float player_movingTime = scrollPlayerY / itemPlayer.moveSpeed;
+        float scrollDistance = _replayXOffsetCount;
+        float player_movingTime = scrollDistance / itemPlayer.moveSpeed;
         float scrollCamera = ManagerParams.CameraHalfWidth * 2;
         float cameraSpeed = scrollCamera / player_movingTime;
 
@@ -269,7 +269,7 @@ public class SceneGame : MonoBehaviour {
         Panel_Boosts.GetComponent<FadeAnimator>().FadeIn();
         Panel_Level.Animate(3);
 
-        ScrollOne(scrollPlayerY, scrollCamera, cameraSpeed);
+        ScrollOne(scrollDistance, scrollCamera, cameraSpeed);
 
         background.ActivateActions();
         background.StartMove();
@@ -326,8 +326,8 @@ public class SceneGame : MonoBehaviour {
         point.y += 0.3f;
         itemPlayer.Activate(point);
 
-        float scrollPlayerY = _replayXOffsetCount;
-        float player_movingTime = scrollPlayerY / itemPlayer.moveSpeed;
+        float scrollDistance = _replayXOffsetCount;
+        float player_movingTime = scrollDistance / itemPlayer.moveSpeed;
         float scrollCamera = ManagerParams.CameraHalfWidth * 2;
         float cameraSpeed = scrollCamera / player_movingTime;
 
@@ -339,7 +339,7 @@ public class SceneGame : MonoBehaviour {
         Panel_Coins.GetComponent<FadeAnimator>().FadeIn();
         Panel_Boosts.GetComponent<FadeAnimator>().FadeIn();
 
-        ScrollOne(scrollPlayerY, scrollCamera, cameraSpeed);
+        ScrollOne(scrollDistance, scrollCamera, cameraSpeed);
 
         background.ActivateActions();
         background.StartMove();
@@ -483,15 +483,15 @@ public class SceneGame : MonoBehaviour {
         _arrayItemEnemy.Add(item);
         _arrayItemEnemyLib.RemoveAt(index);
 
-        float yy;
+        float spawnY;
         // Random.Range with ints excludes the upper bound, so this is an even 0 or 1 choice
         // between the right and left tower. The float Range calls below include both ends.
         if(UnityEngine.Random.Range(0, 2) == 1) {
-            yy = UnityEngine.Random.Range(Point_Tower_BottomRight.position.y, Point_Tower_TopRight.position.y);
-            item.Activate(new Vector3(Point_Tower_BottomRight.position.x, yy, 0));
+            spawnY = UnityEngine.Random.Range(Point_Tower_BottomRight.position.y, Point_Tower_TopRight.position.y);
+            item.Activate(new Vector3(Point_Tower_BottomRight.position.x, spawnY, 0));
         } else {
-            yy = UnityEngine.Random.Range(Point_Tower_BottomLeft.position.y, Point_Tower_TopLeft.position.y);
-            item.Activate(new Vector3(Point_Tower_BottomLeft.position.x, yy, 0));
+            spawnY = UnityEngine.Random.Range(Point_Tower_BottomLeft.position.y, Point_Tower_TopLeft.position.y);
+            item.Activate(new Vector3(Point_Tower_BottomLeft.position.x, spawnY, 0));
         }
 
         return item;
@@ -739,7 +739,7 @@ public class SceneGame : MonoBehaviour {
     }
 
     public Transform GetTargetEnemy(Vector3 wandPoint) {
-        float dist = 1000;
+        float minAngle = 1000;
         Transform enemyTransform = null;
 
         for (int i = 0; i < _arrayItemEnemy.Count; i++) {
@@ -750,11 +750,11 @@ public class SceneGame : MonoBehaviour {
             // positive x-axis. The enemy with the smallest angle is chosen, not the nearest one.
             // The starting value of 1000 exceeds any angle, so the first enemy is always taken
             // when the list is not empty, and null is returned when it is empty.
-            float a = Mathf.Atan2(-vector.y, vector.x) * Mathf.Rad2Deg * -1;
-            a = Mathf.Abs(a);
+            float angle = Mathf.Atan2(-vector.y, vector.x) * Mathf.Rad2Deg * -1;
+            angle = Mathf.Abs(angle);
 
-            if(a < dist) {
-                dist = a;
+            if(angle < minAngle) {
+                minAngle = angle;
                 enemyTransform = _arrayItemEnemy[i].transform;
             }
         }
@@ -865,10 +865,10 @@ public class SceneGame : MonoBehaviour {
             // the chest icon and advances to the next chest.
             int state = Panel_Level.SetToLine(lineScale);
             if(state == 0) {
-                DataLineChest dladc = Panel_Level.dataLevel.ArrayDataChest[Panel_Level.CurrentChestIndex];
-                ManagerGame.Instance.CurrentLevel.TakeLineChest(dladc.Percent);
-                ManagerGame.Instance.Player.AddChestForLevel(dladc.ChestID, Panel_Level.dataLevel.Level, dladc.Percent);
-                _itemChestFromLine.SetChest(dladc.ChestID, ManagerParams.CameraHalfWidth * 1.2f);
+                DataLineChest lineChest = Panel_Level.dataLevel.ArrayDataChest[Panel_Level.CurrentChestIndex];
+                ManagerGame.Instance.CurrentLevel.TakeLineChest(lineChest.Percent);
+                ManagerGame.Instance.Player.AddChestForLevel(lineChest.ChestID, Panel_Level.dataLevel.Level, lineChest.Percent);
+                _itemChestFromLine.SetChest(lineChest.ChestID, ManagerParams.CameraHalfWidth * 1.2f);
             } else if(state == 1) {
                 _itemChestFromLine.EnterFrame();
             } else if(state == 2) {
@@ -982,8 +982,8 @@ public class SceneGame : MonoBehaviour {
         // over. The point computed just above is not used.
         itemPlayer.Activate(new Vector3(-1000, 0, 0));
 
-        float scrollPlayerY = _replayXOffsetCount;
-        float player_movingTime = scrollPlayerY / itemPlayer.moveSpeed;
+        float scrollDistance = _replayXOffsetCount;
+        float player_movingTime = scrollDistance / itemPlayer.moveSpeed;
         float scrollCamera = ManagerParams.CameraHalfWidth * 2;
         float cameraSpeed = scrollCamera / player_movingTime;
 
