@@ -138,11 +138,11 @@ public class ItemBullet : MonoBehaviour {
             // The Character is expected exactly three levels above the body collider; the
             // PlayerArea collider sits two levels below it.
             GameObject collisionObject = collision.gameObject.transform.parent.parent.parent.gameObject;
-            Character len = collisionObject.GetComponent<Character>();
+            Character character = collisionObject.GetComponent<Character>();
 
-            if (bulletCollisionLayer == len.bulletCollisionLayer) return;
+            if (bulletCollisionLayer == character.bulletCollisionLayer) return;
             
-            if (len.charState != CharState.DYING && len.charState != CharState.DEAD) {
+            if (character.charState != CharState.DYING && character.charState != CharState.DEAD) {
                 // Only a bullet that hits stays on the hit object; one passing its own side or a
                 // dying character flies on unattached.
                 transform.SetParent(collision.gameObject.transform);
@@ -154,16 +154,16 @@ public class ItemBullet : MonoBehaviour {
                 reffParticleTrail.StartRemove();
 
                 // Body and head hits pass bulletID; area hits pass -1.
-                len.Hit(BulletHit.Body, this, bulletID);
+                character.Hit(BulletHit.Body, this, bulletID);
             }
         } else if (collision.tag == "Head") {
             GameObject collisionObject = collision.gameObject.transform.parent.parent.parent.gameObject;
-            Character len = collisionObject.GetComponent<Character>();
+            Character character = collisionObject.GetComponent<Character>();
 
-            if (bulletCollisionLayer == len.bulletCollisionLayer) return;
+            if (bulletCollisionLayer == character.bulletCollisionLayer) return;
 
 
-            if (len.charState != CharState.DYING && len.charState != CharState.DEAD) {
+            if (character.charState != CharState.DYING && character.charState != CharState.DEAD) {
                 transform.SetParent(collision.gameObject.transform);
 
                 EnableVisual(false);
@@ -172,16 +172,16 @@ public class ItemBullet : MonoBehaviour {
 
                 reffParticleTrail.StartRemove();
 
-                len.Hit(BulletHit.Head, this, bulletID);
+                character.Hit(BulletHit.Head, this, bulletID);
             }
         } else if (collision.tag == "PlayerArea") {
             GameObject collisionObject = collision.gameObject.transform.parent.parent.gameObject;
-            Character len = collisionObject.GetComponent<Character>();
+            Character character = collisionObject.GetComponent<Character>();
 
-            if (bulletCollisionLayer == len.bulletCollisionLayer) return;
+            if (bulletCollisionLayer == character.bulletCollisionLayer) return;
 
 
-            if (len.charState != CharState.DYING && len.charState != CharState.DEAD) {
+            if (character.charState != CharState.DYING && character.charState != CharState.DEAD) {
 
                 EnableVisual(false);
 
@@ -190,7 +190,7 @@ public class ItemBullet : MonoBehaviour {
                 reffParticleTrail.StartRemove();
 
                 // Touching the player area counts as a head hit.
-                len.Hit(BulletHit.Head, this, -1);
+                character.Hit(BulletHit.Head, this, -1);
             }
         }
 	}

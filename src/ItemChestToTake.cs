@@ -49,15 +49,15 @@ public class ItemChestToTake : MonoBehaviour {
 
         // Stops any running tweens on this transform so they don't fight the award sequence.
         transform.DOKill();
-        Sequence seq1 = DOTween.Sequence();
-        seq1.Insert(0f, transform.DOScale(2f, 0.35f));
-        seq1.Insert(0f, transform.DOLocalMove(new Vector3(0, 0, 0), 0.6f));
+        Sequence sequence = DOTween.Sequence();
+        sequence.Insert(0f, transform.DOScale(2f, 0.35f));
+        sequence.Insert(0f, transform.DOLocalMove(new Vector3(0, 0, 0), 0.6f));
         // Both phases overlap: grow to 2 by 0.35 s, hold, then shrink to 0.4 while flying to
         // positionTo from 0.6 s to 1.2 s.
-        seq1.Insert(0.6f, transform.DOScale(0.4f, 0.6f));
-        seq1.Insert(0.6f, transform.DOLocalMove(positionTo, 0.6f));
+        sequence.Insert(0.6f, transform.DOScale(0.4f, 0.6f));
+        sequence.Insert(0.6f, transform.DOLocalMove(positionTo, 0.6f));
         // Hide runs before the callback, so the callback sees an inactive object.
-        seq1.OnComplete(() => {
+        sequence.OnComplete(() => {
             PanelChestsButton.Instance.UpdateChestCount();
             Hide();
             if (_callBackFinish != null) {
@@ -71,13 +71,13 @@ public class ItemChestToTake : MonoBehaviour {
         _hasChest = false;
 
         transform.DOKill();
-        Sequence seq1 = DOTween.Sequence();
-        seq1.Insert(0f, transform.DOScale(2f, 0.35f));
+        Sequence sequence = DOTween.Sequence();
+        sequence.Insert(0f, transform.DOScale(2f, 0.35f));
         // Moves in world space to the camera's x/y at z 0; the second phase uses local space.
-        seq1.Insert(0f, transform.DOMove(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, 0), 0.6f));
-        seq1.Insert(0.6f, transform.DOScale(0.4f, 0.6f));              
-        seq1.Insert(0.6f, transform.DOLocalMove(positionTo, 0.6f));        
-        seq1.OnComplete(() => {
+        sequence.Insert(0f, transform.DOMove(new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, 0), 0.6f));
+        sequence.Insert(0.6f, transform.DOScale(0.4f, 0.6f));              
+        sequence.Insert(0.6f, transform.DOLocalMove(positionTo, 0.6f));        
+        sequence.OnComplete(() => {
             PanelChestsButton.Instance.UpdateChestCount();
             Hide();
             if (_callBackFinish != null) {

@@ -139,12 +139,12 @@ public class ItemEnemyNew : Character
 		
 			// missChance
 			float _rand = UnityEngine.Random.Range( 0f, 1f);
-			bool _abs = false;
-			// On a miss the angle is pushed by 10 to 20 degrees and the shot is flagged with _abs.
+			bool _miss = false;
+			// On a miss the angle is pushed by 10 to 20 degrees and the shot is flagged with _miss.
 			if ( _rand <= this._dataEnemyStats.missChance) 
 			{
 				_ShootAngle += UnityEngine.Random.Range( 10f, 20f);
-				_abs = true;
+				_miss = true;
 			}
 
 
@@ -158,7 +158,7 @@ public class ItemEnemyNew : Character
 			this._itemWand.PointTarget.position,
 			_power,
 			1,
-			_abs,
+			_miss,
 			-1
 		);
 	}

@@ -16,10 +16,10 @@ public class PanelTask : MonoBehaviour {
 	
 	public void Blink()
 	{
-		var sequen = DOTween.Sequence();
-		sequen.Append(GO_Content.DOScale(1.13f, 0.2f));
-		sequen.AppendInterval(0.1f);
-		sequen.Append(GO_Content.DOScale(1.0f, 0.1f));
+		var sequence = DOTween.Sequence();
+		sequence.Append(GO_Content.DOScale(1.13f, 0.2f));
+		sequence.AppendInterval(0.1f);
+		sequence.Append(GO_Content.DOScale(1.0f, 0.1f));
 
 		// Unlike Finish, this refreshes at once, while the pulse is still growing.
 		UpdateContent();
@@ -27,14 +27,14 @@ public class PanelTask : MonoBehaviour {
 
 	public void Finish()
 	{
-		var sequen = DOTween.Sequence();
-		sequen.Append(GO_Content.DOScale(1.14f, 0.2f));
-		sequen.AppendInterval(0.2f);
+		var sequence = DOTween.Sequence();
+		sequence.Append(GO_Content.DOScale(1.14f, 0.2f));
+		sequence.AppendInterval(0.2f);
 		// The refresh, and with it the swap to the done background, waits until the pulse peaks,
 		// 0.4 s in.
-		sequen.AppendCallback(() => UpdateContent());
-		sequen.AppendInterval(0.1f);
-		sequen.Append(GO_Content.DOScale(1.0f, 0.1f));
+		sequence.AppendCallback(() => UpdateContent());
+		sequence.AppendInterval(0.1f);
+		sequence.Append(GO_Content.DOScale(1.0f, 0.1f));
 
 	}
 

@@ -90,7 +90,7 @@ public class SceneFinish : MonoBehaviour
 
 		// The caller must pass a dictionary holding an int under "CurrentScore"; a null argument
 		// or a missing key throws here.
-		int maxScore = (int)dictionary ["CurrentScore"];
+		int currentScore = (int)dictionary ["CurrentScore"];
 
 		SC_Panel_Results.SetAlpha (0);
 		SC_Panel_Results.gameObject.SetActive (true);

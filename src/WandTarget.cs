@@ -21,16 +21,16 @@ public class WandTarget : MonoBehaviour
         gameObject.SetActive(true);
         for (int i = 0; i < arrayPoints.Length; i++)
         {
-            Color tmp = arrayPoints[i].color;
+            Color color = arrayPoints[i].color;
             // Only alpha changes; a count of zero or less hides every dot, and one above the
             // length shows all.
             if (i < count)
             {
-                arrayPoints[i].color = new Color(tmp.r, tmp.g, tmp.b, 1);
+                arrayPoints[i].color = new Color(color.r, color.g, color.b, 1);
             }
             else
             {
-                arrayPoints[i].color = new Color(tmp.r, tmp.g, tmp.b, 0);
+                arrayPoints[i].color = new Color(color.r, color.g, color.b, 0);
             }
         }
     }
