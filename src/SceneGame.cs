@@ -743,9 +743,7 @@ public class SceneGame : MonoBehaviour {
         Transform enemyTransform = null;
 
         for (int i = 0; i < _arrayItemEnemy.Count; i++) {
-            Vector2 targeterTransform = _arrayItemEnemy[i].transform.position - wandPoint;
-
-            Vector2 vector = targeterTransform;
+            Vector2 vector = _arrayItemEnemy[i].transform.position - wandPoint;
             // The angle is the absolute direction from the wand to the enemy, measured from the
             // positive x-axis. The enemy with the smallest angle is chosen, not the nearest one.
             // The starting value of 1000 exceeds any angle, so the first enemy is always taken
