@@ -94,12 +94,12 @@ public class BoostView : MonoBehaviour
 			this.Image_Glow.color = new Color(0.57254905f, 0.4117647f, 0.63529414f);
 		}
 		// The glow image needs a CanvasGroup; its alpha flashes up and back to zero.
-		CanvasGroup component = this.Image_Glow.gameObject.GetComponent<CanvasGroup>();
-		component.alpha = 0f;
-		component.DOKill(false);
+		CanvasGroup glowGroup = this.Image_Glow.gameObject.GetComponent<CanvasGroup>();
+		glowGroup.alpha = 0f;
+		glowGroup.DOKill(false);
 		Sequence sequence = DOTween.Sequence();
-		sequence.Append(component.DOFade(1f, 0.2f).SetEase(Ease.OutBack));
-		sequence.Append(component.DOFade(0f, 0.25f).SetEase(Ease.OutBack));
+		sequence.Append(glowGroup.DOFade(1f, 0.2f).SetEase(Ease.OutBack));
+		sequence.Append(glowGroup.DOFade(0f, 0.25f).SetEase(Ease.OutBack));
 	}
 
 	public void AddMinuteAnim()
@@ -107,22 +107,22 @@ public class BoostView : MonoBehaviour
 		this.Glow(1);
 		// The dot count before time is added picks the dot that will light next; it must be below
 		// Images_Timedots.Length.
-		int num = DataBoost.TotalDots(this._boost.CurrentTime);
-		Transform transform = this.Images_Timedots[num].transform;
-		transform.DOKill(false);
+		int dotCount = DataBoost.TotalDots(this._boost.CurrentTime);
+		Transform dot = this.Images_Timedots[dotCount].transform;
+		dot.DOKill(false);
 		Sequence sequence = DOTween.Sequence();
-		sequence.Append(transform.DOScale(1.3f, 0.1f).SetEase(Ease.OutBack));
-		sequence.Append(transform.DOScale(1f, 0.2f).SetEase(Ease.OutBack));
+		sequence.Append(dot.DOScale(1.3f, 0.1f).SetEase(Ease.OutBack));
+		sequence.Append(dot.DOScale(1f, 0.2f).SetEase(Ease.OutBack));
 	}
 
 	public void UpdateTimerAndDots()
 	{
 		this.Text_Time.text = DataBoost.FormatedTime(this._boost.CurrentTime);
-		int num = DataBoost.TotalDots(this._boost.CurrentTime);
+		int dotCount = DataBoost.TotalDots(this._boost.CurrentTime);
 		for (int i = 0; i < this.Images_Timedots.Length; i++)
 		{
 			// Dots up to the current count are lit, the rest shown dark.
-			if (i + 1 <= num)
+			if (i + 1 <= dotCount)
 			{
 				Color color = new Color(0.99607843f, 0.78039217f, 0f);
 				color.a = 1f;
@@ -194,9 +194,9 @@ public class BoostView : MonoBehaviour
 		}
 		if (buyState == BuyState.CAN_EXCHANGE)
 		{
-			int[] arr = ManagerGame.Instance.WantExchange(this._boost.PriceInCoins);
+			int[] values = ManagerGame.Instance.WantExchange(this._boost.PriceInCoins);
 			// The exchange panel gets this view so it can call BuyFromExchange when done.
-			CanvasPanels.Instance.Panel_BuyMissingCoins.Open(this, arr[0], arr[1]);
+			CanvasPanels.Instance.Panel_BuyMissingCoins.Open(this, values[0], values[1]);
 			return;
 		}
 		if (buyState == BuyState.NO_MONEY)
