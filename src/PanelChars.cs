@@ -231,10 +231,10 @@ public class PanelChars : SceneBase
 		}
 		else
 		{
-			var aaa = charater.Level - Shop.Player.Level;
+			var levelGap = charater.Level - Shop.Player.Level;
 			// If the character's level is above the player's level, it can only be unlocked with
 			// crystals.
-			if (aaa > 0)
+			if (levelGap > 0)
 			{
 				GO_BuyWithCrystalsOnly.SetActive(true);
 				GO_BuyWithCrystalsOnly.GetComponentInChildren<Text>().text = "UNLOCK NOW " + charater.PriceInCrystals;
