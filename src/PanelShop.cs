@@ -99,8 +99,8 @@ public class PanelShop : SceneBase
     {
         // Only the gem cost is checked here; coins are added and gems taken only when the check
         // returns OK, and any other state does nothing.
-        var bs = ManagerGame.Instance.TryToBuyByCrystals(product.ShopCoins.crystals);
-        if (bs == BuyState.OK)
+        var buyState = ManagerGame.Instance.TryToBuyByCrystals(product.ShopCoins.crystals);
+        if (buyState == BuyState.OK)
         {
             ManagerGame.Instance.Player.AddCoins(product.ShopCoins.coins);
             // Coins are added before gems are taken, both from the same shop entry, so a trade of
@@ -111,7 +111,7 @@ public class PanelShop : SceneBase
             ManagerAnalytics.Analytics_ResourceRemove("Crystals", product.ShopCoins.crystals, "CoinShop", product.coinsID.ToString());
             ManagerAnalytics.Analytics_ResourceAdd("Coins", product.ShopCoins.coins, "CoinShop", product.coinsID.ToString());
         }
-        else if (bs == BuyState.NO_MONEY)
+        else if (buyState == BuyState.NO_MONEY)
         {
             // The not-enough-gems event is raised only when something listens to it.
             if (Shop.OnProductPurchaseNotEnoughCrystals != null)
