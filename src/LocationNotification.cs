@@ -14,7 +14,7 @@ public class LocationNotification : MonoBehaviour
 
     public CanvasGroup canvasGroup;
 
-    private Sequence _s;
+    private Sequence _sequence;
     private bool _active;
     private bool _canHide;
 
@@ -39,15 +39,15 @@ public class LocationNotification : MonoBehaviour
             // Set before the 10 s delay, so later calls do nothing even if the hint is hidden
             // before it appears.
             Manager.FirstLoad = true;
-            _s = DOTween.Sequence();
-            _s.AppendInterval(10);
-            _s.AppendCallback(() =>
+            _sequence = DOTween.Sequence();
+            _sequence.AppendInterval(10);
+            _sequence.AppendCallback(() =>
             {
                 gameObject.SetActive(true);
             });
-            _s.Append(canvasGroup.DOFade(1, 0.2f));
-            _s.AppendInterval(2);
-            _s.AppendCallback(() =>
+            _sequence.Append(canvasGroup.DOFade(1, 0.2f));
+            _sequence.AppendInterval(2);
+            _sequence.AppendCallback(() =>
             {
                 // Taps are ignored for the first 2 s after fade-in so the hint is not dismissed by
                 // accident.
@@ -67,15 +67,15 @@ public class LocationNotification : MonoBehaviour
 
         // Hiding during the 10 s wait kills the sequence before the object is ever turned on, then
         // fades an invisible group.
-        if (Manager.FirstLoad && _s != null)
+        if (Manager.FirstLoad && _sequence != null)
         {
-            _s.Kill();
+            _sequence.Kill();
 
-            _s = DOTween.Sequence();
-            _s.Append(canvasGroup.DOFade(0, 0.2f));
-            _s.AppendCallback(() =>
+            _sequence = DOTween.Sequence();
+            _sequence.Append(canvasGroup.DOFade(0, 0.2f));
+            _sequence.AppendCallback(() =>
             {
-                _s = null;
+                _sequence = null;
                 gameObject.SetActive(false);
             });
         }
