@@ -33,9 +33,9 @@ public class PanelWandStats : MonoBehaviour
         float mult;
         int level;
         DataWandBaseStats wandStats = ManagerGame.Instance.GetWandStats(_dataWand.StatsType);
-        string[] _shieldTypes = new string[5] { "Very Low", "Low", "Medium", "High", "Very High" };
+        string[] shieldTypes = new string[5] { "Very Low", "Low", "Medium", "High", "Very High" };
         // manaCostType indexes this five-entry table, so it must lie in 0..4 or the lookup throws.
-        Text_ShieldValue.text = _shieldTypes[wandStats.manaCostType];
+        Text_ShieldValue.text = shieldTypes[wandStats.manaCostType];
 
         // Both stat sets start from the same base stats and are scaled separately, so the progress
         // bar can show current against boosted regen.
