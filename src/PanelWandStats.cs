@@ -198,7 +198,7 @@ public class PanelWandStats : MonoBehaviour
 
             // Rounds up instead, so 0.2 becomes 1 crystal and an upgrade with a positive cost
             // never costs zero crystals.
-            int intCost = (int)Math.Ceiling((double)cost);
+            int intCost = (int)Math.Ceiling(cost);
             return intCost;
         }
     }
