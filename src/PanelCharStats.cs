@@ -96,8 +96,7 @@ public class PanelCharStats : MonoBehaviour
 	
 	public void ShowUpgradeButton()
 	{
-		int state = ButtonState;
-		Panel_LevelUp.AnimateState(state);
+		Panel_LevelUp.AnimateState(ButtonState);
 	}
 
 	public void HideUpgradeButton()
@@ -107,8 +106,7 @@ public class PanelCharStats : MonoBehaviour
 
 	public void UpdateData()
 	{
-		int state = ButtonState;
-		Panel_LevelUp.SetState(state);
+		Panel_LevelUp.SetState(ButtonState);
 		
 		Panel_LevelUp.SetPriceWithType(CoinPrice, CrystalPrice,ManagerGame.StatsBuyWith);
 		

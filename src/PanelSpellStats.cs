@@ -105,8 +105,7 @@ public class PanelSpellStats : MonoBehaviour
 
     public void ShowUpgradeButton()
     {
-        var state = ButtonState;
-        Panel_LevelUp.AnimateState(state);
+        Panel_LevelUp.AnimateState(ButtonState);
     }
 
     public void HideUpgradeButton()
@@ -116,8 +115,7 @@ public class PanelSpellStats : MonoBehaviour
 
     public void UpdateData()
     {
-        var state = ButtonState;
-        Panel_LevelUp.SetState(state);
+        Panel_LevelUp.SetState(ButtonState);
         Panel_LevelUp.SetPriceWithType(CoinPrice, CrystalPrice, ManagerGame.StatsBuyWith);
 
         float averageDamageWithoutExtra = (_dataSpellStatsDefault.damageMin + _dataSpellStatsDefault.damageMax) / 2;
@@ -165,8 +163,7 @@ public class PanelSpellStats : MonoBehaviour
             float price = ManagerGame.Instance.GameStats.arrayCharCostsMultiplier[level] * _dataSpellStatsDefault.costGold;
             price /= 4;
             price *= ManagerGame.Instance.GameStats.arrayCharUpgradeCostsMultiplier[level];
-            int result = (int)price;
-            return result;
+            return (int)price;
         }
     }
 
@@ -178,8 +175,7 @@ public class PanelSpellStats : MonoBehaviour
             float price = ManagerGame.Instance.GameStats.arrayCharCostsMultiplier[level] * _dataSpellStatsDefault.costCrystals;
             price /= 4;
             price *= ManagerGame.Instance.GameStats.arrayCharUpgradeCostsMultiplier[level];
-            int result = (int)Math.Ceiling(price);
-            return result;
+            return (int)Math.Ceiling(price);
         }
     }
 }

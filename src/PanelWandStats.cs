@@ -118,8 +118,7 @@ public class PanelWandStats : MonoBehaviour
 
     public void ShowUpgradeButton()
     {
-        int extraButtonState = ButtonState;
-        Panel_LevelUp.AnimateState(extraButtonState);
+        Panel_LevelUp.AnimateState(ButtonState);
     }
 
     public void HideUpgradeButton()
@@ -129,8 +128,7 @@ public class PanelWandStats : MonoBehaviour
 
     public void UpdateData()
     {
-        int state = ButtonState;
-        Panel_LevelUp.SetState(state);
+        Panel_LevelUp.SetState(ButtonState);
         Panel_LevelUp.SetPriceWithType(CoinPrice, CrystalPrice, ManagerGame.StatsBuyWith);
 
         Panel_ProgresBar_ManaRegen.SetProgress(
@@ -182,8 +180,7 @@ public class PanelWandStats : MonoBehaviour
             cost *= ManagerGame.Instance.GameStats.arrayCharUpgradeCostsMultiplier[currLevel];
 
             // The cast truncates toward zero, so 12.9 becomes 12 coins.
-            int intCost = (int)cost;
-            return intCost;
+            return (int)cost;
         }
     }
     public int CrystalPrice
@@ -198,8 +195,7 @@ public class PanelWandStats : MonoBehaviour
 
             // Rounds up instead, so 0.2 becomes 1 crystal and an upgrade with a positive cost
             // never costs zero crystals.
-            int intCost = (int)Math.Ceiling(cost);
-            return intCost;
+            return (int)Math.Ceiling(cost);
         }
     }
 }
