@@ -145,9 +145,7 @@ public class PanelChars1 : SceneBase
 		// current character. Later enables keep whatever the player last picked.
 		if(Scroll_Items.SelectedItem == null)
 		{
-			int selectedIndex = SelectedIndex();
-
-			Scroll_Items.Activate(selectedIndex);
+			Scroll_Items.Activate(SelectedIndex());
 		}
 
 		if(GO_Char == null)

@@ -110,8 +110,7 @@ public class PanelSpells : SceneBase
         // keep the last scrolled item.
         if (Scroll_Items.SelectedItem == null)
         {
-            var itemIndex = SelectedIndex();
-            Scroll_Items.Activate(itemIndex);
+            Scroll_Items.Activate(SelectedIndex());
         }
         // The preview object persists across disable and enable, so it is spawned only when none
         // exists yet.

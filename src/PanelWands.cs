@@ -101,8 +101,7 @@ public class PanelWands : SceneBase
     {
         if (Scroll_Items.SelectedItem == null)
         {
-            var itemIndex = SelectedIndex();
-            Scroll_Items.Activate(itemIndex);
+            Scroll_Items.Activate(SelectedIndex());
         }
         // The fade-in runs only for a newly spawned wand; an existing one is already visible.
         if (GO_Wand == null)

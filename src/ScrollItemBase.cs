@@ -49,9 +49,7 @@ public class ScrollItemBase : MonoBehaviour, IPointerClickHandler
 	/// </summary>
 	public virtual void UpdateUI()
 	{
-		ProductState state = GetProductState();
-
-		SetState(state);
+		SetState(GetProductState());
 
 		Select(false);
 	}
